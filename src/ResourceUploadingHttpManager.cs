@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using System.Collections;
+using Utility;
+using System.Text;
+using System;
+
+public class ResourceUploadingHttpManager : Singleton<ResourceUploadingHttpManager>
+{
+    struct UploadingDataBuffer
+    {
+        public byte[] data;
+        public Action callBack;
+        public string url;
+    }
+
+    [Serializable]
+    public class AssetUploadingData
+    {
+        public string levelGUID;
+        public byte[] testData;
+    }
+
+    private string uploadingServerUrl;
+
+    public ResourceUploadingHttpManager()
+    {
+        uploadingServerUrl = Singleton<GameConfigManager>.Instance.assetServer + ":9090/";
+        Debug.Log(uploadingServerUrl);
+    }
+
+    public void UploadingData(byte[] data, string path, Action callBack)
+    {
+        UploadingDataBuffer buffer;
+        buffer = new UploadingDataBuffer();
+        buffer.callBack = callBack;
+        buffer.url = uploadingServerUrl;
+        string josn = JsonUtility.ToJson(new AssetUploadingData() { levelGUID = path, testData = data });
+        buffer.data = Encoding.UTF8.GetBytes(josn);
+        Singleton<StaticUpdater>.Instance.StartCoroutine(UToS(buffer));
+    }
+
+    private IEnumerator UToS(UploadingDataBuffer buffer)
+    {
+        UnityWebRequest uwr = UnityWebRequest.Put(buffer.url, buffer.data);
+        AsyncOperation async = uwr.Send();
+        yield return async;
+
+
+        if (uwr.isError)
+        {
+            Debug.Log("亲求错误" + uwr.error);
+        }
+        byte[] downData = uwr.downloadHandler.data;
+        try
+        {
+            if (buffer.callBack != null)
+            {
+                buffer.callBack();
+            }
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e);
+        }
+    } 
+}

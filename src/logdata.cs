@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// One captured log message and its stack trace, drawn with GUILayout, so Show must be called from
+/// OnGUI.
+/// </summary>
+public class logdata
+{
+    public string output = string.Empty;
+    public string stack = string.Empty;
+
+    public static logdata Init(string o, string s)
+    {
+        logdata item = new logdata();
+        item.output = o;
+        item.stack = s;
+        return item;
+    }
+
+    public void Show()
+    {
+        GUILayout.Label(output);
+        GUILayout.Label(stack);
+    }
+}
