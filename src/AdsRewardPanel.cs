@@ -64,7 +64,7 @@ public class AdsRewardPanel : UIPanelDecorator
     {
         shopId = id;
 
-        ShopCoolingTime time = Singleton<PlayerMgr>.Instance.GetShopCollingTime(id);
+        Proto.ShopCoolingTime time = Singleton<PlayerMgr>.Instance.GetShopCollingTime(id);
         // No cooling record or an already expired one hides the countdown and starts no timer.
         if (time == null || time.finishTiem <= Singleton<SystemTime>.Instance.GetCurrMilliseconds())
         {
@@ -136,6 +136,7 @@ public class AdsRewardPanel : UIPanelDecorator
         {
             if (isOk)
             {
+                isReward = true;
                 CloseAds();
             }
         });

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GlobalConfig;
 using Utility;
 /// <summary>
 /// A block for balance levels; a drag locks the other blocks until input comes back.

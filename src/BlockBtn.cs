@@ -1,4 +1,5 @@
 using UnityEngine;
+using Utility;
 
 /// <summary>
 /// Drag handle that clones the current block into the level and places it, or takes it back if

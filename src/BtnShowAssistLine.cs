@@ -1,4 +1,5 @@
 using UnityEngine;
+using Utility;
 
 public class BtnShowAssistLine : MonoBehaviour
 {

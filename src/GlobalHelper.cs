@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Utility;
-using UnityEngine.Purchasing;
 
 public class GlobalHelper
 {

@@ -9,7 +9,7 @@ public class PayHttpManager : HttpManager
 
     public PayHttpManager()
     {
-        serverUrl = "http://203.0.113.10:36888";
+        serverUrl = Singleton<GameConfigManager>.Instance.payServer;
         Debug.Log(serverUrl);
     }
 

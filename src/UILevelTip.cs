@@ -58,7 +58,7 @@ public class UILevelTip : MonoBehaviour
             }
 
 
-            AdsRewardPanel.OpenAdsRewardPanel(2);
+            AdsRewardPanel.OpenAdsRewardPanel(2, null);
             return;
         }
 
@@ -119,7 +119,7 @@ public class UILevelTip : MonoBehaviour
 
 
     //游戏中砖块提示信息再展示
-    void LevelTip(ProtoResponseBasic res)
+    void LevelTip(Proto.ProtoResponseBasic res)
     {
 
         // A null response comes from the offline path and is accepted. Only a non-null failure
@@ -194,7 +194,7 @@ public class UILevelTip : MonoBehaviour
                             }
                         }
                     });
-                }, Timer.TimerType.Suspendable);
+                }, Timer.TimerType.Suspendable, 1);
 
             }, hintIcon);
     }

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using Excel2Json;
+using UnityEngine;
+using Utility;
+
+/// <summary>
+/// The small shop popup: the shop table's rows of one page, each bought with a click.
+/// </summary>
+public class SimpleShopPanel : UIPanelDecorator
+{
+    /// <summary>
+    /// Values are the shop table's page numbers (GlobalConfig.ShopPageType).
+    /// </summary>
+    public enum Tab
+    {
+        CoinTab = 1,
+        ItemTab = 2,
+    }
+
+    public UIGrid grid;
+    public SimpleShopItem itemPrefab;   // inactive row template
+    public Transform twObj;
+    public Tab curTab;
+
+    public static void OpenSimpleShop(Tab tab)
+    {
+        SingletonMonoBehaviour<UIManager>.Instance.OpenPanelFromBundle("SimpleShopPanel", PanelOpenType.PopUp, false, (UIPanelDecorator upd) =>
+        {
+            ((SimpleShopPanel)upd).ShowTab(tab);
+        });
+    }
+
+    void ShowTab(Tab tab)
+    {
+        curTab = tab;
+        List<ShopConfig> rows = new List<ShopConfig>(Singleton<ConfigDataManager>.Instance.GetConfigMap<ShopConfig>().Values);
+        rows.RemoveAll((ShopConfig row) => row.page != (int)tab);
+        rows.Sort((ShopConfig a, ShopConfig b) => a.roder.CompareTo(b.roder));
+        foreach (ShopConfig row in rows)
+        {
+            SimpleShopItem item = Instantiate(itemPrefab, grid.transform);
+            item.gameObject.SetActive(true);
+            item.SetInfo(row);
+        }
+        grid.Reposition();
+        Singleton<TweenerTools>.Instance.OpenTween(() => { }, twObj, true);
+    }
+
+    public void OnClickClose()
+    {
+        Singleton<TweenerTools>.Instance.CloseTween(() =>
+        {
+            SingletonMonoBehaviour<UIManager>.Instance.HidePanel(this, PanelHideType.Destroy);
+        }, twObj);
+    }
+}

@@ -1,0 +1,89 @@
+// Stand-in for NGUI's UIToggle, UISlider and UIGrid.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+    static readonly List<UIToggle> list = new List<UIToggle>();
+
+    // Toggles sharing a non-zero group are exclusive: switching one on switches the others off.
+    public int group;
+    // The state; a view file sets the first one, as in NGUI.
+    public bool startsActive;
+
+    public bool value
+    {
+        get { return startsActive; }
+        set
+        {
+            if (value && group != 0)
+            {
+                foreach (UIToggle t in list)
+                {
+                    if (t != null && t != this && t.group == group)
+                    {
+                        t.startsActive = false;
+                    }
+                }
+            }
+            startsActive = value;
+        }
+    }
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
+    }
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float value;
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool hideInactive;
+
+    /// <summary>
+    /// Puts the children in cells in their order: along x for Horizontal, along -y for Vertical,
+    /// starting a new line after maxPerLine (0 = one line). z is kept.
+    /// </summary>
+    public void Reposition()
+    {
+        int x = 0;
+        int y = 0;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            if (hideInactive && !t.gameObject.activeSelf)
+            {
+                continue;
+            }
+            float z = t.localPosition.z;
+            t.localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cellWidth * x, -cellHeight * y, z)
+                : new Vector3(cellWidth * y, -cellHeight * x, z);
+            if (++x >= maxPerLine && maxPerLine > 0)
+            {
+                x = 0;
+                ++y;
+            }
+        }
+    }
+}
