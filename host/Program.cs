@@ -1,7 +1,8 @@
 // The engine host's part for the game: creates the GameObject with GameMgr, runs the frame loop and
 // turns typed lines into input. Commands (one a line):
 //   tap X Y          a tap at a screen point        key NAME       a key, e.g. Escape
-//   press NAME       press and release an object    drag NAME DX DY  a drag on an object
+//   press NAME       press and release an object    drag NAME DX DY  a drag on an object, the
+//                                                    pointer moving DX DY pixels from where it is
 //   call NAME METHOD a button's message to an object  frames N     run N frames
 //   quit
 using System;
@@ -41,12 +42,18 @@ public static class Program
                     break;
                 case "drag":
                     GameObject dragged = Find(words[1]);
+                    Vector2 delta = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
+                    // Pressed over the object, the pointer then moves by the delta (off it unless zero).
+                    UICamera.hoveredObject = dragged;
                     UICamera.Notify(dragged, "OnPress", true);
                     UICamera.Notify(dragged, "OnDragStart", null);
-                    UICamera.Notify(dragged, "OnDrag", new Vector2(float.Parse(words[2]), float.Parse(words[3])));
+                    Input.mousePosition += (Vector3)delta;
+                    UICamera.hoveredObject = delta == Vector2.zero ? dragged : null;
+                    UICamera.Notify(dragged, "OnDrag", delta);
                     EngineLoop.Frame();
                     UICamera.Notify(dragged, "OnDragEnd", null);
                     UICamera.Notify(dragged, "OnPress", false);
+                    UICamera.hoveredObject = null;
                     break;
                 case "call":
                     UICamera.Notify(Find(words[1]), words[2], null);

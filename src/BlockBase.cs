@@ -118,6 +118,8 @@ public class BlockBase : MonoBehaviour, IColliderAble
         canNotMove = false;
         SwitchFollowEffect(false);
         ctrl.cubeCtrl.PlaceCube(transform);
+        // The platforms are read again: a cube the block covers can no longer be walked over.
+        ctrl.plaControl.FindPlatformLink();
         PutDown();
         DragEnd(isFromUI);
         if (ctrl.LevelData.LevelType == GlobalConfig.LevelType.Balance)

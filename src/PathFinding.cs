@@ -182,6 +182,11 @@ public class PathControl : IUpdater
         {
             LevelLifeTime.Instance.RemoveUpdateCallback(this);
         }
+        // However the path ended (done, the gate, a replay), blocks may be dragged again.
+        if (UPDLevel.instance != null)
+        {
+            UPDLevel.instance.canNotDragBlock = false;
+        }
     }
 
     public void ResetInfo()
@@ -329,9 +334,5 @@ public class PathControl : IUpdater
         ForceDonePathing();
         SetBehaviour(GlobalConfig.PlayerBehaviour.Idle);
         cc.animator.Play(lstAnimName);
-        if (UPDLevel.instance != null)
-        {
-            UPDLevel.instance.canNotDragBlock = false;
-        }
     }
 }

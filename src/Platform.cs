@@ -266,7 +266,7 @@ public class PlatformControl : IController
 
     /// <summary>
     /// Going level or down, the character leaves from the end of a facing b and lands past a;
-    /// going up, it lands on the end of b facing it, from a cell not under b.
+    /// going up, it lands on the end of b facing it, from a cell not under b; never through a cube.
     /// </summary>
     public static PlatformLink FindLink(Platform a, Platform b, float powerX, float powerY)
     {
@@ -294,7 +294,7 @@ public class PlatformControl : IController
                     ? ax == (dx > 0 ? aMax : aMin) && (bx > aMax || bx < aMin)
                     : bx == (dx > 0 ? bMin : bMax) && (ax > bMax || ax < bMin);
                 float cost = Mathf.Abs(dx) + Mathf.Abs(dy);
-                if (ok && cost < bestCost)
+                if (ok && cost < bestCost && !Blocked(g, ax, bx, ay + 1, by + 1))
                 {
                     bestCost = cost;
                     best = new PlatformLink { from = a, to = b, takeOff = ca.JumpPos, land = cb.JumpPos };
@@ -302,5 +302,24 @@ public class PlatformControl : IController
             }
         }
         return best;
+    }
+
+    /// <summary>
+    /// Whether a cube stands in the columns between the two, from one standing height to the other.
+    /// </summary>
+    static bool Blocked(GravityState g, float ax, float bx, float ah, float bh)
+    {
+        GridOccupyInfo grid = LevelLifeTime.Instance.levelCtrl.gridInfo;
+        for (float x = Mathf.Min(ax, bx) + 1; x < Mathf.Max(ax, bx); x++)
+        {
+            for (float h = Mathf.Min(ah, bh); h <= Mathf.Max(ah, bh); h++)
+            {
+                if (grid.IsCubeOccupy(g.Point(x, h)))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
     }
 }

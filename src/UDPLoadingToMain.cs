@@ -87,7 +87,9 @@ public class UDPLoadingToMain : UIPanelDecorator {
 
     void ProcessComplete(object[] obj)
     {
-        // Forces the target to 1 so the next arrival check finishes the load.
+        // Forces the target to 1 so the next arrival check finishes the load; a pending step
+        // coroutine is stopped, or it would pull the target back to stopMax.
+        StopAllCoroutines();
         interval = 1;
         speed = Random.Range(5, 10);
         isneedSlider = true;

@@ -239,6 +239,7 @@ public class UILevelTip : MonoBehaviour
                 if (rightNum > 0)
                 {
                     GameObject item = Instantiate(itemPrefab);
+                    objList.Add(item);
                     item.SetActive(true);
                     item.transform.SetParent(LineParent.transform);
                     item.transform.localScale = Vector3.one * 0.6f;
@@ -254,6 +255,7 @@ public class UILevelTip : MonoBehaviour
                 if (leftNum > 0)
                 {
                     GameObject item = Instantiate(itemPrefab);
+                    objList.Add(item);
                     item.SetActive(true);
                     item.transform.SetParent(LineParent.transform);
                     item.transform.localScale = Vector3.one * 0.6f;

@@ -61,6 +61,8 @@ public abstract class GameTest : IDisposable
                 ClearInstance(type.BaseType);
             }
         }
+        // Used as Singleton<StaticUpdater> without deriving from it: its frame callbacks (old timers, back key) would outlive the test.
+        ClearInstance(typeof(Singleton<StaticUpdater>));
     }
 
     // Singletons are static state: each test starts without them.
@@ -94,6 +96,11 @@ public abstract class GameTest : IDisposable
         GameMgr game = new GameObject("GameMgr").AddComponent<GameMgr>();
         Run(() => LevelLoaded());
         return game;
+    }
+
+    protected static LevelCtrl Ctrl
+    {
+        get { return LevelLifeTime.Instance.levelCtrl; }
     }
 
     protected static bool LevelLoaded()

@@ -73,6 +73,7 @@ public class SyncDataManager : Singleton<SyncDataManager>
             if (syncBehaviorData != null)
             {
                 syncGameData.syncBehavior.Remove(syncBehaviorData);
+                SaveData();
                 return;
             }
         }

@@ -15,6 +15,8 @@ public class LogicServer : ProtoStandIn
         public string guid;
         public PlayerData data = new PlayerData { vit = 30, hintCount = 5, isOpenActivity = true };
         public HashSet<string> passed = new HashSet<string>();
+        // The offline log the last login carried (JSON of SyncGameData).
+        public string syncGameData;
     }
 
     const int PageSize = 10;
@@ -72,6 +74,7 @@ public class LogicServer : ProtoStandIn
         switch (code)
         {
             case MsgCode.Login:
+                p.syncGameData = Req<LoginRequest>(json).syncGameData;
                 d.systemCurrTime = Now;
                 return new LoginResponse { playerData = d };
             case MsgCode.AlterPlayerName:

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using SyncData;
+using UnityEngine;
+using Utility;
+using Xunit;
+
+public class DataTests : GameTest
+{
+    static PlayerMgr Player
+    {
+        get { return Singleton<PlayerMgr>.Instance; }
+    }
+
+    // Starts offline: the player takes offline play when the login fails.
+    static void StartOffline()
+    {
+        ServersOnline(false);
+        new GameObject("GameMgr").AddComponent<GameMgr>();
+        Run(() => GameObject.Find("HintBigPanel") != null);
+        Click("HintBigPanel", "OnClickOk");
+        Run(() => LevelLoaded());
+    }
+
+    // Quits and starts the game again on the files it saved.
+    static void Restart(bool online)
+    {
+        ClearGame();
+        if (online)
+        {
+            ServersOnline(true);
+            StartGame();
+            return;
+        }
+        StartOffline();
+    }
+
+    static List<SyncBehaviorData> OfflineLog()
+    {
+        return Singleton<SyncDataManager>.Instance.LoadSyncData().syncBehavior;
+    }
+
+    [Fact]
+    public void FirstSettingsFollowTheSystemLanguageAndASavedGameResumes()
+    {
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+        try
+        {
+            StartOffline();
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+        }
+        GameSaveManager save = GameSaveManager.Instance;
+        string guid = save.localSettingData.playerGUID;
+        Assert.Equal(LanguageSetting.German, save.localSettingData.languageSet);
+        Assert.StartsWith("None", guid);
+        Assert.False(save.IsSaveExist());
+
+        Player.GoldMgr.AddGold(7);
+        save.gameData.hintCount = 2;
+        Player.StaminaMgr.SetStamina(2);
+        DateTime staminaTime = DateTime.Now.AddSeconds(-300);
+        Player.StaminaMgr.lastChangeTime = staminaTime;
+        Singleton<LevelMgr>.Instance.OpenNextStage();
+
+        Restart(false);
+        save = GameSaveManager.Instance;
+        Assert.Equal(guid, save.localSettingData.playerGUID);
+        Assert.Equal(LanguageSetting.German, save.localSettingData.languageSet);
+        Assert.Equal(3, Singleton<LevelMgr>.Instance.curLevel.ID);
+        Assert.Equal(GlobalConfig.TrophyType.UnLock, Singleton<RTDataManager>.Instance.UD_Level[3].curTrophy);
+        Assert.Equal(7, Player.GoldMgr.GetGoldCount());
+        Assert.Equal(2, save.gameData.hintCount);
+        Assert.Equal(2, Player.StaminaMgr.Stamina);
+        Assert.True(Math.Abs((Player.StaminaMgr.lastChangeTime - staminaTime).TotalSeconds) < 1);
+
+        save.DeleteSave();
+        Assert.False(save.IsSaveExist());
+        Restart(false);
+        Assert.Equal(1, Singleton<LevelMgr>.Instance.curLevel.ID);
+        Assert.Equal(0, Player.GoldMgr.GetGoldCount());
+        Assert.Equal(LanguageSetting.German, GameSaveManager.Instance.localSettingData.languageSet);
+        Assert.Equal(guid, Player.playerGUID);
+    }
+
+    [Fact]
+    public void StaminaRecoversOverTimeAndGatesEnteringALevel()
+    {
+        StartGame();
+        StaminaMgr stamina = Player.StaminaMgr;
+        // one point per 600 s, up to 5
+        stamina.SetStamina(1);
+        stamina.lastChangeTime = DateTime.Now.AddSeconds(-1250);
+        Assert.Equal(3, stamina.Stamina);
+        Assert.InRange((DateTime.Now - stamina.lastChangeTime).TotalSeconds, 49, 52);
+        stamina.lastChangeTime = DateTime.Now.AddDays(-1);
+        Assert.Equal(5, stamina.Stamina);
+
+        int entered = 0;
+        stamina.CheckStaminaEnterLevel(1, () => entered++);
+        Run(() => entered == 1);
+        Assert.Equal(29, Logic.players[Player.playerGUID].data.vit);
+        Assert.Equal(29, stamina.Stamina);
+
+        Player.isInternet = false;
+        stamina.SetStamina(1);
+        stamina.CheckStaminaEnterLevel(2, () => entered++);
+        Assert.Equal(2, entered);
+        Assert.Equal(0, stamina.Stamina);
+        SyncBehaviorData logged = Assert.Single(OfflineLog());
+        Assert.Equal((int)BehaviorType.EnterLevel, logged.behaviorType);
+        Assert.Equal("2", logged.param[0]);
+
+        stamina.CheckStaminaEnterLevel(2, () => entered++);
+        EngineLoop.Frame();
+        Assert.Equal(2, entered);
+        Assert.NotNull(GameObject.Find("AdsRewardPanel"));
+    }
+
+    [Fact]
+    public void LanguageDialogSwitchesTheTextsAndFollowsChangesMadeElsewhere()
+    {
+        StartGame();
+        Assert.Equal("The path begins.", UPDLevel.instance.pnStart.lblStory.text);
+
+        LanguageSetUI dialog = new GameObject("LanguageSetUI").AddComponent<LanguageSetUI>();
+        dialog.twObj = new GameObject("Tw").AddComponent<UIWidget>().transform;
+        dialog.tmpMask = new GameObject("Mask");
+        dialog.twObj.SetParent(dialog.transform);
+        dialog.tmpMask.transform.SetParent(dialog.transform);
+        var toggles = new Dictionary<LanguageSetting, UIToggle>();
+        foreach (LanguageSetting language in new[] { LanguageSetting.English, LanguageSetting.German })
+        {
+            GameObject row = new GameObject(language.ToString());
+            row.SetActive(false);
+            row.transform.SetParent(dialog.twObj);
+            LanguageInfo info = row.AddComponent<LanguageInfo>();
+            info.language = language;
+            info.languageSetUI = dialog;
+            info.toggle = toggles[language] = row.AddComponent<UIToggle>();
+            info.toggle.group = 1;
+            row.SetActive(true);
+        }
+        dialog.OnOpen();
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(toggles[LanguageSetting.English].value);
+        Assert.True(dialog.tmpMask.activeSelf);
+
+        Click("German", "OnClickSelectLanguage");
+        EngineLoop.RunSeconds(0.5f);
+        Assert.False(dialog.tmpMask.activeSelf);
+        Assert.Equal(0f, dialog.twObj.GetComponent<UIWidget>().alpha);
+        Assert.True(toggles[LanguageSetting.German].value);
+        Assert.False(toggles[LanguageSetting.English].value);
+        Assert.Contains("\"languageSet\":7", File.ReadAllText(DataPath + "/setting.save"));
+        Singleton<LevelMgr>.Instance.EnterLevel(1);
+        Run(() => LevelLoaded());
+        Assert.Equal("Der Weg beginnt.", UPDLevel.instance.pnStart.lblStory.text);
+
+        Singleton<RTDataManager>.Instance.ChangeLanguaSet(LanguageSetting.English);
+        Assert.True(toggles[LanguageSetting.English].value);
+        Assert.False(toggles[LanguageSetting.German].value);
+        Assert.Equal("Stage 1", Singleton<RTDataManager>.Instance.GetLanguageTxtById(2001001));
+    }
+
+    [Fact]
+    public void OfflineBehavioursAreSentWithTheNextLoginAndThenCleared()
+    {
+        StartGame();
+        string guid = Player.playerGUID;
+        Restart(false);
+        Assert.False(Player.isInternet);
+        Click("PN_Level", "DisplayPausePanel");
+        Click("PNPause", "OnClickReplay");
+        Run(() => LevelLoaded());
+        Assert.Equal(2, OfflineLog().Count);
+
+        Restart(true);
+        Assert.Equal(guid, Player.playerGUID);
+        var sent = JsonUtility.FromJson<SyncGameData>(Logic.players[guid].syncGameData).syncBehavior;
+        Assert.Equal((int)BehaviorType.EnterLevel, sent[0].behaviorType);
+        Assert.Equal((int)BehaviorType.RePlayLevel, sent[1].behaviorType);
+        Assert.Equal("1", sent[1].param[0]);
+        Assert.Empty(OfflineLog());
+        Singleton<SyncDataManager>.Instance.SendBehavior(BehaviorType.HintLevel);
+        Assert.Empty(OfflineLog());
+    }
+
+    [Fact]
+    public void OfflineLogKeepsOneSaveOrRenamePerLevelAndDropsTheSaveOfADeletedLevel()
+    {
+        StartOffline();
+        SyncDataManager log = Singleton<SyncDataManager>.Instance;
+        foreach (BehaviorType type in new[] { BehaviorType.SaveLeve, BehaviorType.AlaterLevelName })
+        {
+            log.SendBehavior(type, new List<object> { "A", "first" });
+            log.SendBehavior(type, new List<object> { "A", "second" });
+        }
+        log.SendBehavior(BehaviorType.DeleteCusLevel, new List<object> { "C" });
+        log.SendBehavior(BehaviorType.SaveLeve, new List<object> { "B" });
+        log.SendBehavior(BehaviorType.DeleteCusLevel, new List<object> { "B" });
+
+        List<SyncBehaviorData> entries = OfflineLog();
+        Assert.Equal(3, entries.Count);
+        Assert.Equal(new[] { "A", "second" }, entries[0].param);
+        Assert.Equal((int)BehaviorType.AlaterLevelName, entries[1].behaviorType);
+        Assert.Equal(new[] { "A", "second" }, entries[1].param);
+        Assert.Equal((int)BehaviorType.DeleteCusLevel, entries[2].behaviorType);
+        Assert.Equal("C", entries[2].param[0]);
+    }
+
+    [Fact]
+    public void MailViewShowsOneRowPerMail()
+    {
+        Player.MailMgr.mailList.Add(new MailData { title = "Welcome", content = "Have fun" });
+        Player.MailMgr.mailList.Add(new MailData { title = "Gift", content = "5 coins" });
+        GameObject view = new GameObject("MailView");
+        view.SetActive(false);
+        MailView mail = view.AddComponent<MailView>();
+        mail.itemParent = new GameObject("Grid").AddComponent<UIGrid>();
+        mail.itemParent.transform.SetParent(view.transform);
+        mail.item = new GameObject("Item").AddComponent<MailItem>();
+        mail.item.title = new GameObject("Title").AddComponent<UILabel>();
+        mail.item.content = new GameObject("Content").AddComponent<UILabel>();
+        mail.item.title.transform.SetParent(mail.item.transform);
+        mail.item.content.transform.SetParent(mail.item.transform);
+        view.SetActive(true);
+        EngineLoop.Frame();
+
+        Transform grid = mail.itemParent.transform;
+        Assert.Equal(2, grid.childCount);
+        MailItem second = grid.GetChild(1).GetComponent<MailItem>();
+        Assert.Equal("Gift", second.title.text);
+        Assert.Equal("5 coins", second.content.text);
+        Assert.Equal("Have fun", grid.GetChild(0).GetComponent<MailItem>().content.text);
+        Assert.NotEqual(grid.GetChild(0).localPosition, grid.GetChild(1).localPosition);
+    }
+}
