@@ -118,4 +118,34 @@ public class FrameworkTests : GameTest
         ZipTool zip = Singleton<ZipTool>.Instance;
         Assert.Equal(plain, zip.UnZipData(zip.GZipData(plain, 7)));
     }
+
+    [Fact]
+    public void GridKeepsOneCellPerObjectAcrossMovesAndClears()
+    {
+        GridOccupyInfo grid = new GridOccupyInfo();
+        ConfigurableObject cube = new GameObject("Cube").AddComponent<ConfigurableObject>();
+        ConfigurableObject coin = new GameObject("Coin").AddComponent<ConfigurableObject>();
+        cube.transform.position = new Vector3(1, 2, 0);
+        coin.transform.position = new Vector3(3, 0, 0);
+        grid.AddObj(cube, GlobalConfig.ConfigurableObjType.Cube);
+        grid.AddObj(coin, GlobalConfig.ConfigurableObjType.Coin);
+        Assert.True(grid.IsCubeOccupy(1, 2) && grid.IsCoinOccupy(3, 0));
+        Assert.False(grid.IsCubeOccupy(3, 0) || grid.IsCoinOccupy(1, 2));
+
+        // A move frees the old cell; a taken cell goes to the newcomer.
+        cube.transform.position = new Vector3(2, 2, 0);
+        grid.AddObj(cube, GlobalConfig.ConfigurableObjType.Cube);
+        Assert.Null(grid.GetGridInfo(new Vector2(1, 2)));
+        Assert.Same(cube, grid.GetGridInfo(new Vector2(2, 2)));
+        coin.transform.position = new Vector3(2, 2, 0);
+        grid.AddObj(coin, GlobalConfig.ConfigurableObjType.Coin);
+        Assert.True(grid.IsCoinOccupy(2, 2));
+        grid.RemoveObj(coin);
+        Assert.Null(grid.GetGridInfo(new Vector2(2, 2)));
+
+        grid.AddObj(cube, GlobalConfig.ConfigurableObjType.Cube);
+        grid.RemoveAllGriad();
+        Assert.True(grid.gridDic.Count == 0);
+        Assert.Equal(new Vector2(-88888, -88888), cube.lstPos);
+    }
 }
