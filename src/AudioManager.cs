@@ -3,22 +3,17 @@ using Utility;
 
 /// <summary>
 /// Plays sounds by clip name. This build has no sound output: it keeps the background music name
-/// (clips named BGM*) and the last effect played.
+/// (clips named BGM*).
 /// </summary>
 public class AudioManager : SingletonMonoBehaviour<AudioManager>
 {
     public string currBGM;
-    public string lastClip;
 
     public void PlayAudion(string clipName)
     {
         if (clipName.StartsWith("BGM"))
         {
             currBGM = clipName;
-        }
-        else
-        {
-            lastClip = clipName;
         }
     }
 

@@ -34,27 +34,8 @@ public class ConfigDataManager : Singleton<ConfigDataManager>
         return tables[typeof(T)];
     }
 
-    /// <summary>
-    /// A typed copy of the table whose row type is T.
-    /// </summary>
-    public Map<int, T> GetConfigMap<T>() where T : IConfigData
-    {
-        Map<int, T> map = new Map<int, T>();
-        GlobalHelper.ConvertConfigDictionary(GetConfigTable<T>(), map);
-        return map;
-    }
-
-    /// <summary>
-    /// The row with this id; an unknown id logs an error and gives the default row.
-    /// </summary>
     public T GetConfigData<T>(int id) where T : IConfigData
     {
-        Map<int, IConfigData> rows = GetConfigTable<T>();
-        if (!rows.ContainsKey(id))
-        {
-            Debug.LogError(typeof(T).Name + " has no row " + id);
-            return default(T);
-        }
-        return (T)rows[id];
+        return (T)GetConfigTable<T>()[id];
     }
 }

@@ -55,11 +55,6 @@ public class CubeVisible : ConfigurableObject
 /// </summary>
 public class Coin : ConfigurableObject, ICubeBehaviour
 {
-    /// <summary>
-    /// How far up a collected coin is parked, out of the grid and out of reach.
-    /// </summary>
-    public const float ParkHeight = 1000f;
-
     void Awake()
     {
         cubeBehaviour = this;
@@ -69,7 +64,8 @@ public class Coin : ConfigurableObject, ICubeBehaviour
     public void OnPlayerEnter()
     {
         LevelLifeTime.Instance.levelCtrl.gridInfo.RemoveObj(this);
-        Trans.position += Vector3.up * ParkHeight;
+        // Parked far up (above 200, which the level treats as gone), out of reach.
+        Trans.position += Vector3.up * 1000f;
         Singleton<PlayerMgr>.Instance.GoldMgr.AddGold(1);
         Singleton<EventManager>.Instance.DispatchEvent(EventID.SomethingChanged);
     }

@@ -18,24 +18,18 @@ public class CusLevelMgr : Singleton<CusLevelMgr>
     public List<CusLevelSaveInfo> levelList = new List<CusLevelSaveInfo>();
 
     /// <summary>
-    /// The device's copy of the player's custom levels, a CusLevelList as JSON.
-    /// </summary>
-    public string OffLineFilePath
-    {
-        get { return Singleton<PlayerMgr>.Instance.GetFileName("cuslevel.save"); }
-    }
-
-    /// <summary>
-    /// Reads the levels kept on this device and loads each one's LevelData; none kept leaves the list empty.
+    /// Reads the levels kept on this device (a CusLevelList as JSON) and loads each one's
+    /// LevelData; none kept leaves the list empty.
     /// </summary>
     public void LoadOffLineLevelInfo()
     {
         levelList.Clear();
-        if (!GlobalHelper.FileExists(OffLineFilePath))
+        string path = Singleton<PlayerMgr>.Instance.GetFileName("cuslevel.save");
+        if (!GlobalHelper.FileExists(path))
         {
             return;
         }
-        CusLevelList list = JsonUtility.FromJson<CusLevelList>(GlobalHelper.ReadDataFile(OffLineFilePath));
+        CusLevelList list = JsonUtility.FromJson<CusLevelList>(GlobalHelper.ReadDataFile(path));
         foreach (CusLevelSaveInfo info in list.levels)
         {
             info.levelData = ScriptableObject.CreateInstance<LevelData>();

@@ -8,15 +8,11 @@ using System;
 public class CusLevelSaveInfo
 {
     /// <summary>
-    /// Tag chosen when publishing; the values follow EInternetLevelRequest.levelTag, All filters nothing.
+    /// Tag chosen when publishing, sent as EInternetLevelRequest.levelTag; All filters nothing.
     /// </summary>
     public enum LevelTag
     {
         All = 0,
-        Recommend = 1,
-        MostLike = 2,
-        MostChallenge = 3,
-        Hot = 4,
     }
 
     public string levelGUID;

@@ -59,7 +59,7 @@ public class EditorRunType
     /// <summary>
     /// Ends the run: back to the main scene.
     /// </summary>
-    public virtual void EndRun()
+    public void EndRun()
     {
         LevelLifeTime.Instance.levelCtrl.BackMainScene();
     }

@@ -10,7 +10,5 @@ public class FindSpaceLevelPanel
         Like = 1,
         /// <summary> Most challenged first. </summary>
         Challenge = 2,
-        /// <summary> Newest first. </summary>
-        Newest = 3,
     }
 }

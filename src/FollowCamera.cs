@@ -47,7 +47,7 @@ public class FollowCamera : MonoBehaviour
 
     void LateUpdate()
     {
-        if (!isStart || canNotMove || target == null)
+        if (!isStart || canNotMove)
         {
             return;
         }

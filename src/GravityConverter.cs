@@ -5,14 +5,12 @@ using UnityEngine;
 /// </summary>
 public class GravityState
 {
-    public GlobalConfig.Gravity gravity;
     public Vector2 DownDir;
     public Vector2 Up;
     public Vector2 Right;
 
     public GravityState(GlobalConfig.Gravity gravity)
     {
-        this.gravity = gravity;
         switch (gravity)
         {
             case GlobalConfig.Gravity.Left: DownDir = Vector2.left; break;
@@ -63,24 +61,15 @@ public class GravityConverter
 {
     public const int CubeMask = (1 << 12) | (1 << 13);
 
-    static readonly GravityState defaultState = new GravityState(GlobalConfig.Gravity.Down);
-
-    public GravityState CurGravityState = defaultState;
+    public GravityState CurGravityState = new GravityState(GlobalConfig.Gravity.Down);
     public bool isRotating;
 
     /// <summary>
-    /// The gravity of the running level (down when no level runs).
+    /// The gravity of the running level.
     /// </summary>
     public static GravityState Current
     {
-        get
-        {
-            if (LevelLifeTime.Instance == null || LevelLifeTime.Instance.levelCtrl == null || LevelLifeTime.Instance.levelCtrl.gravityConvter == null)
-            {
-                return defaultState;
-            }
-            return LevelLifeTime.Instance.levelCtrl.gravityConvter.CurGravityState;
-        }
+        get { return LevelLifeTime.Instance.levelCtrl.gravityConvter.CurGravityState; }
     }
 
     /// <summary>

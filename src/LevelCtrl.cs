@@ -177,11 +177,8 @@ public class LevelCtrl
         folCamera.isStart = false;
         LevelLifeTime.Instance.pauseGame = false;
         Singleton<LevelMgr>.Instance.isReplay = true;
-        if (UPDLevel.instance != null)
-        {
-            UPDLevel.instance.ResetInfo();
-            UPDLevel.instance.StartDispalyLoadEnd();
-        }
+        UPDLevel.instance.ResetInfo();
+        UPDLevel.instance.StartDispalyLoadEnd();
         if (callBack != null)
         {
             callBack(true);
@@ -192,7 +189,7 @@ public class LevelCtrl
     /// The character reached the gate: it fades out, the result is rated and reported, the record
     /// and the save are updated and the completion panel follows the fade.
     /// </summary>
-    public virtual void LevelComplete()
+    public void LevelComplete()
     {
         characterControl.pathControl.ForceDonePathing();
         characterControl.canNotMove = true;
@@ -235,7 +232,7 @@ public class LevelCtrl
     /// <summary>
     /// Takes every object of the level out of the scene; once only.
     /// </summary>
-    public virtual void FromLevel()
+    public void FromLevel()
     {
         if (offLine)
         {
@@ -277,7 +274,7 @@ public class LevelCtrl
     /// <summary>
     /// Leaves the level for the main scene, with its loading bar.
     /// </summary>
-    public virtual void BackMainScene()
+    public void BackMainScene()
     {
         FromLevel();
         Singleton<LevelMgr>.Instance.isReplay = false;

@@ -27,18 +27,12 @@ public class LevelData : ScriptableObject
     public List<BlockTipData> TipData = new List<BlockTipData>();
 
     /// <summary>
-    /// Reads Resources/Levels/fileName.json; null when there is no such file.
+    /// Reads Resources/Levels/fileName.json.
     /// </summary>
     public static LevelData Load(string fileName)
     {
-        TextAsset text = Resources.Load<TextAsset>("Levels/" + fileName);
-        if (text == null)
-        {
-            Debug.LogError("No level file " + fileName);
-            return null;
-        }
         LevelData data = CreateInstance<LevelData>();
-        JsonUtility.FromJsonOverwrite(text.text, data);
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Levels/" + fileName).text, data);
         data.name = fileName;
         return data;
     }
@@ -69,11 +63,9 @@ public enum MapUnit
 }
 
 /// <summary>
-/// A decoration drawn on a placed unit.
+/// A decoration drawn on a placed unit (BaseData.decorates); no level here has one.
 /// </summary>
 [System.Serializable]
 public class DecorateInfo
 {
-    public string prefabName;
-    public Vector2 offset;
 }

@@ -25,12 +25,10 @@ public class LevelLifeTime : MonoBehaviour
     /// <summary>
     /// Makes the level's lifetime object and brings the controller on line with the level data.
     /// </summary>
-    public static LevelLifeTime Create(LevelCtrl ctrl, LevelData data)
+    public static void Create(LevelCtrl ctrl, LevelData data)
     {
-        LevelLifeTime life = new GameObject("LevelLifeTime").AddComponent<LevelLifeTime>();
-        life.levelCtrl = ctrl;
+        new GameObject("LevelLifeTime").AddComponent<LevelLifeTime>().levelCtrl = ctrl;
         ctrl.OnLine(data);
-        return life;
     }
 
     void Awake()

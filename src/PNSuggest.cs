@@ -1,25 +1,8 @@
 using UnityEngine;
-using Utility;
 
 /// <summary>
-/// Suggests the hint: take it, or close.
+/// The hint suggestion panel of the level screen; these scripts only keep it (UPDLevel.pNSuggest).
 /// </summary>
-public class PNSuggest : MonoBehaviour, IUIState
+public class PNSuggest : MonoBehaviour
 {
-    public void Switch(bool isOpen)
-    {
-        gameObject.SetActive(isOpen);
-    }
-
-    public void OnClickHint()
-    {
-        Switch(false);
-        UPDLevel.instance.leveltip.TipBtn();
-    }
-
-    public void OnClickClose()
-    {
-        AudioManager.Instance.PlayAudion(AudionClipName.Click_7.ToString());
-        Switch(false);
-    }
 }

@@ -44,9 +44,7 @@ public class PathFinding
     {
         PlatformControl plaControl = LevelLifeTime.Instance.levelCtrl.plaControl;
         plaControl.FindPlatformLink();
-        Platform from = cc.standingCube != null ? cc.standingCube.onwerPlatform : null;
-        Platform to = cc.myHitCube != null ? cc.myHitCube.onwerPlatform : null;
-        List<PlatformLink> route = Route(plaControl, from, to);
+        List<PlatformLink> route = Route(plaControl, cc.standingCube.onwerPlatform, cc.myHitCube.onwerPlatform);
         if (route == null)
         {
             return false;
@@ -68,10 +66,6 @@ public class PathFinding
     /// </summary>
     public static List<PlatformLink> Route(PlatformControl plaControl, Platform from, Platform to)
     {
-        if (from == null || to == null)
-        {
-            return null;
-        }
         Dictionary<Platform, PlatformLink> cameBy = new Dictionary<Platform, PlatformLink>();
         Queue<Platform> open = new Queue<Platform>();
         open.Enqueue(from);
@@ -178,15 +172,9 @@ public class PathControl : IUpdater
         isPathing = false;
         paused = false;
         index = points.Count;
-        if (LevelLifeTime.Instance != null)
-        {
-            LevelLifeTime.Instance.RemoveUpdateCallback(this);
-        }
+        LevelLifeTime.Instance.RemoveUpdateCallback(this);
         // However the path ended (done, the gate, a replay), blocks may be dragged again.
-        if (UPDLevel.instance != null)
-        {
-            UPDLevel.instance.canNotDragBlock = false;
-        }
+        UPDLevel.instance.canNotDragBlock = false;
     }
 
     public void ResetInfo()

@@ -115,10 +115,6 @@ public class PlatformControl : IController
     /// </summary>
     public GameObject GetPlatformObj()
     {
-        if (template == null)
-        {
-            OnLine();
-        }
         return Object.Instantiate(template);
     }
 
@@ -212,18 +208,15 @@ public class PlatformControl : IController
         {
             ReGroupAndCreatePla(pla);
         }
-        while (MergeTouching())
-        {
-        }
+        MergeTouching();
         links.Clear();
         CharacterControl cc = LevelLifeTime.Instance.levelCtrl.characterControl;
-        float powerX = cc != null ? cc.powerX : 3f, powerY = cc != null ? cc.powerY : 3f;
         foreach (Platform a in platforms)
         {
             List<PlatformLink> list = new List<PlatformLink>();
             foreach (Platform b in platforms)
             {
-                PlatformLink link = a == b ? null : FindLink(a, b, powerX, powerY);
+                PlatformLink link = a == b ? null : FindLink(a, b, cc.powerX, cc.powerY);
                 if (link != null)
                 {
                     list.Add(link);
@@ -234,10 +227,9 @@ public class PlatformControl : IController
     }
 
     /// <summary>
-    /// Joins one pair of platforms whose end cubes touch (a cube that split them went away);
-    /// false when there is none.
+    /// Joins the platforms whose end cubes touch (a cube that split them went away).
     /// </summary>
-    bool MergeTouching()
+    void MergeTouching()
     {
         GravityState g = GravityConverter.Current;
         foreach (Platform a in platforms)
@@ -257,11 +249,12 @@ public class PlatformControl : IController
                     }
                     CleanUpPla(b);
                     a.UpdateMyCube();
-                    return true;
+                    // The list changed: the next pair is looked for afresh.
+                    MergeTouching();
+                    return;
                 }
             }
         }
-        return false;
     }
 
     /// <summary>

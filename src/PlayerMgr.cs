@@ -103,11 +103,7 @@ public class PlayerMgr : Singleton<PlayerMgr>
             }
             // levelState: 1 passed, 2 perfect
             level.curTrophy = story.levelState == 2 ? GlobalConfig.TrophyType.Prefect : GlobalConfig.TrophyType.Pass;
-            int next = Singleton<ConfigDataManager>.Instance.GetConfigData<LevelConfig>(story.levelID).nextLevel;
-            if (levels.ContainsKey(next) && levels[next].curTrophy == GlobalConfig.TrophyType.Lock)
-            {
-                levels[next].curTrophy = GlobalConfig.TrophyType.UnLock;
-            }
+            Singleton<LevelMgr>.Instance.UnlockLevel(Singleton<ConfigDataManager>.Instance.GetConfigData<LevelConfig>(story.levelID).nextLevel);
         }
     }
 }

@@ -17,15 +17,6 @@ public class RTDataManager : Singleton<RTDataManager>
     /// True while the current level is a guide level.
     /// </summary>
     public bool isGuide;
-    /// <summary>
-    /// The app's name in the language last set.
-    /// </summary>
-    public string appName;
-
-    public RTDataManager()
-    {
-        Init();
-    }
 
     /// <summary>
     /// Reads the constant row and makes a ULevel per level: those in initUnLockLevelList unlocked,
@@ -36,11 +27,11 @@ public class RTDataManager : Singleton<RTDataManager>
         ConfigDataManager config = Singleton<ConfigDataManager>.Instance;
         constant = config.GetConfigData<ConstantConfig>(1);
         UD_Level.Clear();
-        foreach (int id in config.GetConfigMap<LevelConfig>().Keys)
+        foreach (int id in config.GetConfigTable<LevelConfig>().Keys)
         {
             ULevel level = new ULevel();
             level.levelID = id;
-            level.curTrophy = Array.IndexOf(constant.initUnLockLevelList, id) >= 0 ? GlobalConfig.TrophyType.UnLock : GlobalConfig.TrophyType.Lock;
+            level.curTrophy = constant.initUnLockLevelList.Contains(id) ? GlobalConfig.TrophyType.UnLock : GlobalConfig.TrophyType.Lock;
             UD_Level.Add(id, level);
         }
     }
@@ -69,8 +60,7 @@ public class RTDataManager : Singleton<RTDataManager>
     /// </summary>
     public void AlaterAppName(LanguageSetting language)
     {
-        appName = GetLanguageTxt(AppNameTxtId, language);
-        Debug.Log("App name: " + appName);
+        Debug.Log("App name: " + GetLanguageTxt(AppNameTxtId, language));
     }
 
     private string GetLanguageTxt(int id, LanguageSetting language)
@@ -127,5 +117,4 @@ public class ULevel
 public enum GuideStep
 {
     None,
-    Finished,
 }

@@ -26,7 +26,7 @@ public class SimpleShopItem : MonoBehaviour
         {
             if (isOk)
             {
-                BubblingHintPanel.ShowBubbilingHint(3002009, new string[] { });
+                BubblingHintPanel.ShowBubbilingHint(3002009);
             }
         });
     }

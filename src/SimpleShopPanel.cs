@@ -20,7 +20,6 @@ public class SimpleShopPanel : UIPanelDecorator
     public UIGrid grid;
     public SimpleShopItem itemPrefab;   // inactive row template
     public Transform twObj;
-    public Tab curTab;
 
     public static void OpenSimpleShop(Tab tab)
     {
@@ -32,8 +31,8 @@ public class SimpleShopPanel : UIPanelDecorator
 
     void ShowTab(Tab tab)
     {
-        curTab = tab;
-        List<ShopConfig> rows = new List<ShopConfig>(Singleton<ConfigDataManager>.Instance.GetConfigMap<ShopConfig>().Values);
+        List<ShopConfig> rows = new List<ShopConfig>();
+        GlobalHelper.ConvertConfigDictionary(Singleton<ConfigDataManager>.Instance.GetConfigTable<ShopConfig>(), rows);
         rows.RemoveAll((ShopConfig row) => row.page != (int)tab);
         rows.Sort((ShopConfig a, ShopConfig b) => a.roder.CompareTo(b.roder));
         foreach (ShopConfig row in rows)

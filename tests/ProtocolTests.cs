@@ -133,8 +133,9 @@ public class ProtocolTests : GameTest
         Player.session = "expired";
         Net.SendStoryLevelHint(1, null);
         Run(() => Shown("HintPanel") == Lang(3001042));
+        LevelLifeTime left = LevelLifeTime.Instance;
         Click("HintPanel", "OnClickOk");
-        Assert.Null(LevelLifeTime.Instance);
+        Assert.True(left == null);
         Run(() => !string.IsNullOrEmpty(Player.session) && LevelLoaded());
     }
 

@@ -48,5 +48,8 @@ public class StartPathTests : GameTest
         UDPMain main = UIManager.Instance.GetPanelDecorator<UDPMain>(false);
         Assert.True(main != null);
         Assert.True(GameObject.Find("PN_Level") == null || !GameObject.Find("PN_Level").activeInHierarchy);
+        Click("UDPMain", "OnClickPlay");
+        Run(() => LevelLoaded());
+        Assert.Equal("Level_3", Ctrl.LevelData.name);
     }
 }

@@ -60,12 +60,7 @@ namespace Utility
             }
             AssetsManagerFor5.Instance.AddAssetTask(name + ".prefab", (obj, userData) =>
             {
-                GameObject go = (GameObject)obj;
-                StandFx fx = go.GetComponent<StandFx>();
-                if (fx == null)
-                {
-                    fx = go.AddComponent<StandFx>();
-                }
+                StandFx fx = ((GameObject)obj).AddOrGetComponent<StandFx>();
                 fx.poolObjName = name;
                 Hand(fx, parent, callBack);
             });

@@ -82,10 +82,7 @@ namespace Utility
 
         public void RemoveTimer(Timer timer)
         {
-            if (timer != null)
-            {
-                timers.Remove(timer);
-            }
+            timers.Remove(timer);
         }
 
         void Update()

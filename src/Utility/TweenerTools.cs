@@ -31,23 +31,13 @@ namespace Utility
         /// </summary>
         public void ReverseTween(Action callBack, Transform twObj)
         {
-            TweenAlpha tween = GetTween(twObj);
+            TweenAlpha tween = twObj.gameObject.AddOrGetComponent<TweenAlpha>();
             Play(twObj, tween.to, tween.from, false, callBack);
-        }
-
-        TweenAlpha GetTween(Transform twObj)
-        {
-            TweenAlpha tween = twObj.GetComponent<TweenAlpha>();
-            if (tween == null)
-            {
-                tween = twObj.gameObject.AddComponent<TweenAlpha>();
-            }
-            return tween;
         }
 
         void Play(Transform twObj, float from, float to, bool lockEvents, Action callBack)
         {
-            TweenAlpha tween = GetTween(twObj);
+            TweenAlpha tween = twObj.gameObject.AddOrGetComponent<TweenAlpha>();
             tween.from = from;
             tween.to = to;
             tween.duration = duration;

@@ -68,7 +68,7 @@ namespace Utility
         /// </summary>
         public static Vector2 IntV3To2(this Vector3 v)
         {
-            return new Vector2(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y));
+            return ((Vector2)v).IntV2();
         }
 
         public static Vector2 IntV2(this Vector2 v)

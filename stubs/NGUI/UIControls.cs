@@ -55,35 +55,22 @@ public class UIGrid : MonoBehaviour
     }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive;
 
     /// <summary>
-    /// Puts the children in cells in their order: along x for Horizontal, along -y for Vertical,
-    /// starting a new line after maxPerLine (0 = one line). z is kept.
+    /// Puts the children in one line of cells in their order: along x for Horizontal, along -y for
+    /// Vertical. z is kept.
     /// </summary>
     public void Reposition()
     {
-        int x = 0;
-        int y = 0;
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform t = transform.GetChild(i);
-            if (hideInactive && !t.gameObject.activeSelf)
-            {
-                continue;
-            }
             float z = t.localPosition.z;
             t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                ++y;
-            }
+                ? new Vector3(cellWidth * i, 0, z)
+                : new Vector3(0, -cellHeight * i, z);
         }
     }
 }

@@ -1,59 +1,23 @@
-// Stand-in for NGUI's UIDragDropItem: driven by the OnDragStart / OnDrag(Vector2) / OnDragEnd
-// events that UICamera.Notify delivers; by default the item follows the drag.
+// Stand-in for NGUI's UIDragDropItem: the base of a draggable item, driven by the OnDragStart /
+// OnDrag(Vector2) / OnDragEnd events that UICamera.Notify delivers. The one item here (BlockBtn)
+// handles all three itself, so the base's own drag-and-drop is left out.
 using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
 {
-    protected bool mDragging;
-
     protected virtual void Start()
     {
     }
 
     protected virtual void OnDragStart()
     {
-        if (!enabled || mDragging)
-        {
-            return;
-        }
-        mDragging = true;
-        OnDragDropStart();
     }
 
     protected virtual void OnDrag(Vector2 delta)
     {
-        if (mDragging && enabled)
-        {
-            OnDragDropMove(delta);
-        }
     }
 
     protected virtual void OnDragEnd()
-    {
-        if (!mDragging || !enabled)
-        {
-            return;
-        }
-        mDragging = false;
-        OnDragDropRelease(UICamera.hoveredObject);
-    }
-
-    protected virtual void OnDragDropStart()
-    {
-    }
-
-    protected virtual void OnDragDropMove(Vector2 delta)
-    {
-        transform.localPosition += (Vector3)delta;
-    }
-
-    // surface is the object under the pointer when the drag ends.
-    protected virtual void OnDragDropRelease(GameObject surface)
-    {
-        OnDragDropEnd();
-    }
-
-    protected virtual void OnDragDropEnd()
     {
     }
 }

@@ -1,25 +1,15 @@
 // Stand-in for NGUI's tweens: UITweener with TweenAlpha and TweenPosition. They move over frames
-// by Time.deltaTime (linear) and run their onFinished delegates when a Once tween ends.
+// by Time.deltaTime (linear), once, and run their onFinished delegates when they end.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style
-    {
-        Once,
-        Loop,
-        PingPong,
-    }
-
-    public Style style = Style.Once;
-    public float delay;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted;
-    float mDelayLeft;
     float mFactor;
     float mSign = 1f;
 
@@ -36,29 +26,8 @@ public abstract class UITweener : MonoBehaviour
             Begin();
             return;
         }
-        float delta = Time.deltaTime;
-        if (mDelayLeft > 0f)
-        {
-            // What is left of this frame after the delay ends still counts.
-            mDelayLeft -= delta;
-            if (mDelayLeft > 1e-5f)
-            {
-                return;
-            }
-            delta = -mDelayLeft;
-            mDelayLeft = 0f;
-        }
-        mFactor += duration == 0f ? mSign : mSign * delta / duration;
-        if (style == Style.Loop && mFactor > 1f)
-        {
-            mFactor -= MathF.Floor(mFactor);
-        }
-        else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-        {
-            mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-            mSign = -mSign;
-        }
-        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+        mFactor += duration == 0f ? mSign : mSign * Time.deltaTime / duration;
+        if (duration == 0f || mFactor > 1f || mFactor < 0f)
         {
             mFactor = Math.Clamp(mFactor, 0f, 1f);
             OnUpdate(mFactor, true);
@@ -71,11 +40,10 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    // The first frame waits out nothing yet: it starts the delay and shows the current factor.
+    // The first frame does not move yet: it shows the current factor.
     void Begin()
     {
         mStarted = true;
-        mDelayLeft = delay;
         OnUpdate(mFactor, false);
     }
 
@@ -98,12 +66,7 @@ public abstract class UITweener : MonoBehaviour
         Play(true);
     }
 
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
-    // Back to the start of the current direction, shown at once; the delay runs again.
+    // Back to the start of the current direction, shown at once.
     public void ResetToBeginning()
     {
         mStarted = false;
@@ -127,7 +90,6 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
         mFactor = 0f;
         mSign = 1f;
-        style = Style.Once;
         duration = newDuration;
         enabled = true;
     }

@@ -28,14 +28,11 @@ namespace Facebook.Unity
         }
 
         public string UserId { get; private set; }
-
-        // Set by a sign-in, cleared by LogOut.
-        public static AccessToken CurrentAccessToken { get; set; }
     }
 
     class LoginResult : ILoginResult
     {
-        public string Error { get; set; }
+        public string Error { get; }
         public bool Cancelled { get; set; }
         public AccessToken AccessToken { get; set; }
     }
@@ -49,11 +46,6 @@ namespace Facebook.Unity
         public static string UserId = "100000000000001";
 
         public static bool IsInitialized { get; private set; }
-
-        public static bool IsLoggedIn
-        {
-            get { return AccessToken.CurrentAccessToken != null; }
-        }
 
         public static void Init(InitDelegate onInitComplete = null)
         {
@@ -70,14 +62,7 @@ namespace Facebook.Unity
                 throw new InvalidOperationException("FB.Init() has not been called");
             }
             Calls.Add(SdkLog.Line("FB.LogInWithReadPermissions", permissions == null ? "" : string.Join(" ", permissions)));
-            AccessToken.CurrentAccessToken = UserId == null ? null : new AccessToken(UserId);
-            callback?.Invoke(new LoginResult { Cancelled = UserId == null, AccessToken = AccessToken.CurrentAccessToken });
-        }
-
-        public static void LogOut()
-        {
-            Calls.Add(SdkLog.Line("FB.LogOut"));
-            AccessToken.CurrentAccessToken = null;
+            callback?.Invoke(new LoginResult { Cancelled = UserId == null, AccessToken = UserId == null ? null : new AccessToken(UserId) });
         }
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)

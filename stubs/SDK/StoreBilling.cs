@@ -1,24 +1,16 @@
-// Stand-in for the store's billing: every purchase answers unpaid; only a test's own call to
-// SetPaid may change that.
+// Stand-in for the store's billing: nothing can be paid here, so every purchase answers unpaid.
 using System;
 
 public static class StoreBilling
 {
-    static bool answerPaid;
-
     /// <summary>
     /// The product of the last purchase asked for.
     /// </summary>
     public static string lastProductId;
 
-    public static void SetPaid(bool paid)
-    {
-        answerPaid = paid;
-    }
-
     public static void Purchase(string productId, Action<bool> onFinished)
     {
         lastProductId = productId;
-        onFinished(answerPaid);
+        onFinished(false);
     }
 }

@@ -18,11 +18,6 @@ public abstract class HttpStandIn
         Task.Run(Loop);
     }
 
-    public void Stop()
-    {
-        listener.Close();
-    }
-
     private async Task Loop()
     {
         while (true)

@@ -129,6 +129,14 @@ public class LogicServer : ProtoStandIn
                     return new GetArrivedRewardResponse();
                 }
             case MsgCode.ShopBuy:
+                // The client pays and grants each row itself; the server keeps the same counts.
+                foreach (int id in Req<ShopBuyRequest>(json).buyIDs)
+                {
+                    Excel2Json.ShopConfig row = Utility.Singleton<ConfigDataManager>.Instance.GetConfigData<Excel2Json.ShopConfig>(id);
+                    d.coins += (row.type == (int)GlobalConfig.ShopType.Coin ? row.num : 0) - (row.pricetype == (int)GlobalConfig.PriceType.Coin ? row.price : 0);
+                    d.vit += row.type == (int)GlobalConfig.ShopType.Vit ? row.num : 0;
+                    d.hintCount += row.type == (int)GlobalConfig.ShopType.Hint ? row.num : 0;
+                }
                 return new ShopBuyResponse();
             case MsgCode.PlayOrderCreate:
                 return new PlayOrderCreateResponse { payload = Guid.NewGuid().ToString("N") };

@@ -1,19 +1,13 @@
 // Stand-in for the Unity engine: Camera (orthographic or perspective mapping between screen and
-// world, nothing is drawn) and Screen (a fixed resolution, 1280x720 unless the host changes it).
+// world, nothing is drawn) and Screen (a fixed resolution, 1280x720).
 using System;
 
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width => 1280;
+        public static int height => 720;
     }
 
     public class Camera : Behaviour
@@ -22,7 +16,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        float fixedAspect;
 
         /// <summary>The first enabled camera tagged MainCamera, else the first enabled camera.</summary>
         public static Camera main
@@ -46,12 +39,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Screen width / height unless set.</summary>
-        public float aspect
-        {
-            get { return fixedAspect > 0 ? fixedAspect : (float)Screen.width / Screen.height; }
-            set { fixedAspect = value; }
-        }
+        /// <summary>Screen width / height.</summary>
+        public float aspect => (float)Screen.width / Screen.height;
 
         // Half the view's height at distance z in front of the camera.
         float HalfHeight(float z) => orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * z;

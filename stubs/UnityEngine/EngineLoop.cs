@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,14 +26,12 @@ namespace UnityEngine
         // Exceptions thrown by messages and coroutines (logged as Unity does, and kept here for tests).
         public static List<Exception> Errors { get; } = new List<Exception>();
 
-        // One frame: Start, input, Update, coroutines, LateUpdate, OnGUI, destroys.
+        // One frame: Start, input, Update, coroutines, LateUpdate, destroys.
         public static void Frame(float deltaTime = 1f / 30f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.timeD += Time.deltaTime;
-            Time.unscaledTimeD += deltaTime;
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (Runnable(mb) && !mb.started)
@@ -49,9 +46,6 @@ namespace UnityEngine
             RunCoroutines();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
-            GUILayout.labels.Clear();
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (Runnable(mb) && mb.started) Call(mb, "OnGUI");
             for (int pass = 0; pass < 10; pass++)
             {
                 var ready = pendingDestroys.Where(p => p.time <= Time.timeD).ToList();
@@ -290,21 +284,16 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeD;
-        internal static double unscaledTimeD;
-        static readonly Stopwatch clock = Stopwatch.StartNew();
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledTimeD;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 
         internal static void Reset()
         {
-            timeD = unscaledTimeD = 0;
-            deltaTime = unscaledDeltaTime = 0;
+            timeD = 0;
+            deltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -324,11 +313,8 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static int touchCount => 0;
 
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKey(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
 
         // Host/test: the mouse is at pos, button 0 down or not, from the next frame on.
@@ -363,29 +349,15 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
     }
 
     public static class Debug
     {
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("[Warning] ", message);
-        public static void LogWarning(object message, Object context) => Write("[Warning] ", message);
         public static void LogError(object message) => Write("[Error] ", message);
-        public static void LogError(object message, Object context) => Write("[Error] ", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write("[Warning] ", string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write("[Error] ", string.Format(format, args));
         public static void LogException(Exception e) => Write("[Exception] ", e);
-        public static void LogException(Exception e, Object context) => Write("[Exception] ", e);
 
         static void Write(string prefix, object message) => Console.WriteLine(prefix + (message ?? "Null"));
     }

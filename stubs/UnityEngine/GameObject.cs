@@ -14,17 +14,8 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         GameObject(string name, bool toScene)
@@ -53,8 +44,6 @@ namespace UnityEngine
             else if (was && !activeInHierarchy) EngineLoop.Deactivate(this);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -80,7 +69,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).ToArray();
 
         public T GetComponentInParent<T>() => (T)(object)InParents(typeof(T), false).FirstOrDefault();
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => InParents(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -104,7 +92,7 @@ namespace UnityEngine
         {
             string leaf = name.Substring(name.LastIndexOf('/') + 1);
             return EngineLoop.objects.FirstOrDefault(g => g.name == leaf && g.activeInHierarchy && !g.destroyed
-                && (leaf == name || g.transform.Path().EndsWith(name.TrimStart('/'))));
+                && (leaf == name || ("/" + g.transform.Path()).EndsWith("/" + name.TrimStart('/'))));
         }
     }
 
@@ -113,18 +101,14 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject?.transform;
         public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag => gameObject.tag;
         public bool CompareTag(string t) => gameObject.tag == t;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
     }
@@ -147,7 +131,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => enabledFlag && gameObject != null && gameObject.activeInHierarchy;
     }
 }

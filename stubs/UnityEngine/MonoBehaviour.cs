@@ -26,11 +26,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine co)
-        {
-            if (co != null) co.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in EngineLoop.coroutines)

@@ -43,15 +43,6 @@ namespace UnityEngine
             if (Alive(obj)) EngineLoop.ScheduleDestroy(obj, Time.timeD + t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (Alive(obj)) EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
@@ -69,32 +60,18 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        // Instantiate: copies a GameObject tree (or a component's tree, or a plain asset) into the scene.
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, (position, rotation));
+        // Instantiate: copies a GameObject tree (or a component's tree) into the scene.
+        public static Object Instantiate(Object original) => Clone(original, null, null);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, (position, rotation));
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
-        static Object Clone(Object original, Transform parent, bool worldSpace, (Vector3 pos, Quaternion rot)? place)
+        static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? place)
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                // A plain asset (ScriptableObject, Material...): field copy.
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                var none = new Dictionary<Object, Object>();
-                CopyFields(original, copy, none);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject root = CopyTree(src, map);
             foreach (var pair in map.ToArray())
@@ -103,15 +80,13 @@ namespace UnityEngine
             Transform t = root.transform;
             if (place.HasValue)
             {
-                t.SetParent(parent, false);
                 t.position = place.Value.pos;
                 t.rotation = place.Value.rot;
             }
-            else if (parent == null || worldSpace)
+            else if (parent == null)
             {
                 t.position = src.transform.position;
                 t.rotation = src.transform.rotation;
-                t.SetParent(parent, true);
             }
             else
             {

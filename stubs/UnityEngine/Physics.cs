@@ -18,27 +18,19 @@ namespace UnityEngine
         }
 
         public Vector3 origin;
-        public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
-        public override string ToString() => $"Origin: {origin}, Dir: {dir}";
+        public Vector3 direction => dir;
     }
 
     public struct RaycastHit
     {
-        public Collider collider;
-        public Vector3 point;
         public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-        public float fraction;
         public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public class Collider : Behaviour
@@ -54,7 +46,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset = Vector2.zero;
-        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D
@@ -65,8 +56,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -84,7 +73,7 @@ namespace UnityEngine
                 float t = c.enabled && HitsLayer(c, layerMask) ? BoxEntry(c.transform, ray.origin, ray.direction, c.center, c.size, 3) : -1;
                 if (t >= 0 && t <= maxDistance)
                 {
-                    hits.Add(new RaycastHit { collider = c, point = ray.GetPoint(t), distance = t });
+                    hits.Add(new RaycastHit { distance = t });
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -140,8 +129,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -165,7 +152,7 @@ namespace UnityEngine
                 float t = Physics.BoxEntry(c.transform, o, d, c.offset, c.size, 2);
                 if (t >= 0 && t <= distance)
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin + d * t, distance = t, fraction = float.IsInfinity(distance) ? 0 : t / distance });
+                    hits.Add(new RaycastHit2D { collider = c, distance = t });
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         class Store
         {
-            public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
@@ -39,61 +37,16 @@ namespace UnityEngine
             }
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Remove(key);
-            Data.ints[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.floats[key] = value;
-            Save();
-        }
-
         public static void SetString(string key, string value)
         {
-            Remove(key);
             Data.strings[key] = value;
             Save();
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int v;
-            return Data.ints.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float v;
-            return Data.floats.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
         {
             string v;
             return Data.strings.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Remove(key))
-            {
-                Save();
-            }
-        }
-
-        static bool Remove(string key)
-        {
-            return Data.ints.Remove(key) | Data.floats.Remove(key) | Data.strings.Remove(key);
         }
 
         public static void DeleteAll()

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Networking (UnityWebRequest, upload and download
 // handlers), handed on to System.Net.Http.HttpClient. The request runs on the thread pool; it is
 // finished (status, error, body fed to the download handler) on the frame thread when its
-// AsyncOperation or the request is next polled, so coroutines see it done between frames.
+// AsyncOperation is next polled, so coroutines see it done between frames.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -9,24 +9,18 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
-        static int inFlight;
-
-        /// <summary>Requests sent and not yet finished (for host/tests pumping frames).</summary>
-        public static int pendingCount => inFlight;
 
         readonly HttpRequestMessage message;
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         Task<(long code, string reason, byte[] body)> task;
         UnityWebRequestAsyncOperation operation;
         bool done;
-        bool aborted;
 
         public string url { get; set; }
         public string method { get; set; }
-        public int timeout { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public long responseCode { get; private set; }
@@ -34,7 +28,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isError => isNetworkError;
         public bool isHttpError => responseCode >= 400;
-        public bool isDone { get { Poll(); return done; } }
 
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
@@ -51,15 +44,6 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Put(string url, byte[] bodyData) => new UnityWebRequest(url, "PUT", new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
 
-        public void SetRequestHeader(string name, string value)
-        {
-            // Content-Type belongs to the body, which the upload handler describes.
-            if (!message.Headers.TryAddWithoutValidation(name, value) && uploadHandler != null && name.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
-            {
-                uploadHandler.contentType = value;
-            }
-        }
-
         public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -74,13 +58,8 @@ namespace UnityEngine.Networking
             if (uploadHandler != null)
             {
                 message.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
-                message.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType);
+                message.Content.Headers.TryAddWithoutValidation("Content-Type", "application/octet-stream");
             }
-            if (timeout > 0)
-            {
-                cancel.CancelAfter(timeout * 1000);
-            }
-            Interlocked.Increment(ref inFlight);
             task = Run();
             return operation;
         }
@@ -102,7 +81,6 @@ namespace UnityEngine.Networking
                 return;
             }
             done = true;
-            Interlocked.Decrement(ref inFlight);
             if (task.Status == TaskStatus.RanToCompletion)
             {
                 responseCode = task.Result.code;
@@ -118,21 +96,14 @@ namespace UnityEngine.Networking
             else
             {
                 isNetworkError = true;
-                error = cancel.IsCancellationRequested ? (aborted ? "Request aborted" : "Request timeout") : task.Exception.GetBaseException().Message;
+                error = cancel.IsCancellationRequested ? "Request aborted" : task.Exception.GetBaseException().Message;
             }
             operation.Complete();
         }
 
         public void Abort()
         {
-            aborted = true;
             cancel.Cancel();
-        }
-
-        public void Dispose()
-        {
-            cancel.Cancel();
-            message.Dispose();
         }
     }
 
@@ -158,7 +129,6 @@ namespace UnityEngine.Networking
     public class UploadHandler
     {
         public byte[] data { get; protected set; }
-        public string contentType { get; set; } = "application/octet-stream";
     }
 
     public sealed class UploadHandlerRaw : UploadHandler
@@ -171,35 +141,16 @@ namespace UnityEngine.Networking
 
     public class DownloadHandler
     {
-        public bool isDone { get; private set; }
         public byte[] data => GetData();
-        public string text => GetText();
 
         protected virtual byte[] GetData() => null;
 
-        protected virtual string GetText()
-        {
-            byte[] d = GetData();
-            return d == null ? null : System.Text.Encoding.UTF8.GetString(d);
-        }
-
         protected virtual bool ReceiveData(byte[] data, int dataLength) => true;
 
-        protected virtual void ReceiveContentLength(int contentLength)
+        // Feeds the whole body at once (Unity feeds it chunk by chunk).
+        internal void Receive(byte[] body)
         {
-        }
-
-        protected virtual void CompleteContent()
-        {
-        }
-
-        // Feeds the whole body, as Unity does chunk by chunk.
-        internal virtual void Receive(byte[] body)
-        {
-            ReceiveContentLength(body.Length);
             ReceiveData(body, body.Length);
-            isDone = true;
-            CompleteContent();
         }
     }
 
@@ -216,39 +167,12 @@ namespace UnityEngine.Networking
         }
     }
 
-    /// <summary>Subclasses override ReceiveData etc.; with a preallocated buffer the body comes in
-    /// chunks of the buffer's size, copied into that buffer.</summary>
+    /// <summary>Subclasses override ReceiveData. No request here is given one (the game only
+    /// declares a subclass), so the preallocated buffer is not used.</summary>
     public class DownloadHandlerScript : DownloadHandler
     {
-        readonly byte[] buffer;
-
-        public DownloadHandlerScript()
-        {
-        }
-
         public DownloadHandlerScript(byte[] preallocatedBuffer)
         {
-            buffer = preallocatedBuffer;
-        }
-
-        internal override void Receive(byte[] body)
-        {
-            if (buffer == null || buffer.Length == 0)
-            {
-                base.Receive(body);
-                return;
-            }
-            ReceiveContentLength(body.Length);
-            for (int at = 0; at < body.Length; at += buffer.Length)
-            {
-                int n = Math.Min(buffer.Length, body.Length - at);
-                Array.Copy(body, at, buffer, 0, n);
-                if (!ReceiveData(buffer, n))
-                {
-                    break;
-                }
-            }
-            CompleteContent();
         }
     }
 }
