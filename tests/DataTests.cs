@@ -14,16 +14,6 @@ public class DataTests : GameTest
         get { return Singleton<PlayerMgr>.Instance; }
     }
 
-    // Starts offline: the player takes offline play when the login fails.
-    static void StartOffline()
-    {
-        ServersOnline(false);
-        new GameObject("GameMgr").AddComponent<GameMgr>();
-        Run(() => GameObject.Find("HintBigPanel") != null);
-        Click("HintBigPanel", "OnClickOk");
-        Run(() => LevelLoaded());
-    }
-
     // Quits and starts the game again on the files it saved.
     static void Restart(bool online)
     {

@@ -98,6 +98,18 @@ public abstract class GameTest : IDisposable
         return game;
     }
 
+    /// <summary>
+    /// Starts the game with no server: the player takes offline play when the login fails.
+    /// </summary>
+    protected static void StartOffline()
+    {
+        ServersOnline(false);
+        new GameObject("GameMgr").AddComponent<GameMgr>();
+        Run(() => GameObject.Find("HintBigPanel") != null);
+        Click("HintBigPanel", "OnClickOk");
+        Run(() => LevelLoaded());
+    }
+
     protected static LevelCtrl Ctrl
     {
         get { return LevelLifeTime.Instance.levelCtrl; }

@@ -258,10 +258,7 @@ public class LevelTests : GameTest
     [Fact]
     public void OfflineTheClearIsLoggedAndReplayRestoresTheLevelForAClearWithoutFirstReward()
     {
-        ServersOnline(false);
-        new GameObject("GameMgr").AddComponent<GameMgr>();
-        Run(() => GameObject.Find("HintBigPanel") != null);
-        Click("HintBigPanel", "OnClickOk");
+        StartOffline();
         Play();
         PlaceBlock(8, 1);
         Walk(12, 0);

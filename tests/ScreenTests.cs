@@ -138,10 +138,7 @@ public class ScreenTests : GameTest
     [Fact]
     public void HintOfflineLogsItBalanceArrowsAndNoneLeftOpensAds()
     {
-        ServersOnline(false);
-        new GameObject("GameMgr").AddComponent<GameMgr>();
-        Run(() => GameObject.Find("HintBigPanel") != null);
-        Click("HintBigPanel", "OnClickOk");
+        StartOffline();
         Singleton<LevelMgr>.Instance.EnterLevel(2);
         Run(() => LevelLoaded() && Ctrl.LevelData.LevelType == GlobalConfig.LevelType.Balance);
         BeginPlay();

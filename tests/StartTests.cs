@@ -24,11 +24,7 @@ public class StartPathTests : GameTest
     [Fact]
     public void WithoutServerTheStartOffersOfflinePlayAndEntersLevelOne()
     {
-        ServersOnline(false);
-        new GameObject("GameMgr").AddComponent<GameMgr>();
-        Run(() => GameObject.Find("HintBigPanel") != null);
-        Click("HintBigPanel", "OnClickOk");
-        Run(() => LevelLoaded());
+        StartOffline();
         Assert.False(Singleton<PlayerMgr>.Instance.isInternet);
         Assert.Equal(1, Singleton<LevelMgr>.Instance.curLevel.ID);
     }
