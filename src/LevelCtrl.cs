@@ -41,7 +41,11 @@ public class LevelCtrl
 
     static GameObject Spawn(string viewName, Vector2 position)
     {
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>("Prefabs/" + viewName));
+        GameObject go = null;
+        Singleton<AssetsManagerFor5>.Instance.AddAssetTask(viewName + ".prefab", (obj, userData) =>
+        {
+            go = (GameObject)obj;
+        });
         go.transform.position = position;
         return go;
     }
