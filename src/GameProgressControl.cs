@@ -27,6 +27,14 @@ public class GameProgressControl : Singleton<GameProgressControl>
             Transfer(callBack);
             return;
         }
+        SignInFB(() => Transfer(callBack), () => callBack(HandleResult.Failed));
+    }
+
+    /// <summary>
+    /// Signs in to Facebook; the account's user id becomes PlayerMgr.fbUserId.
+    /// </summary>
+    public void SignInFB(Action signedIn, Action failed)
+    {
         if (!FB.IsInitialized)
         {
             FB.Init();
@@ -35,11 +43,11 @@ public class GameProgressControl : Singleton<GameProgressControl>
         {
             if (result.Error != null || result.Cancelled || result.AccessToken == null)
             {
-                callBack(HandleResult.Failed);
+                failed();
                 return;
             }
             Singleton<PlayerMgr>.Instance.fbUserId = result.AccessToken.UserId;
-            Transfer(callBack);
+            signedIn();
         });
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using SyncData;
 using UnityEngine;
 using Utility;
@@ -113,48 +114,41 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void LanguageDialogSwitchesTheTextsAndFollowsChangesMadeElsewhere()
+    public void LanguageDialogOfTheSettingsSwitchesTheTextsClosesOnTheBackKeyAndFollowsChangesMadeElsewhere()
     {
         StartGame();
         Assert.Equal("The path begins.", UPDLevel.instance.pnStart.lblStory.text);
-
-        LanguageSetUI dialog = new GameObject("LanguageSetUI").AddComponent<LanguageSetUI>();
-        dialog.twObj = new GameObject("Tw").AddComponent<UIWidget>().transform;
-        dialog.tmpMask = new GameObject("Mask");
-        dialog.twObj.SetParent(dialog.transform);
-        dialog.tmpMask.transform.SetParent(dialog.transform);
-        var toggles = new Dictionary<LanguageSetting, UIToggle>();
-        foreach (LanguageSetting language in new[] { LanguageSetting.English, LanguageSetting.German })
-        {
-            GameObject row = new GameObject(language.ToString());
-            row.SetActive(false);
-            row.transform.SetParent(dialog.twObj);
-            LanguageInfo info = row.AddComponent<LanguageInfo>();
-            info.language = language;
-            info.languageSetUI = dialog;
-            info.toggle = toggles[language] = row.AddComponent<UIToggle>();
-            info.toggle.group = 1;
-            row.SetActive(true);
-        }
-        dialog.OnOpen();
+        OpenMainScene();
+        Click("UDPMain", "OnClickSetting");
+        Click("LanguageSetUI", "OnOpen");
         EngineLoop.RunSeconds(0.5f);
-        Assert.True(toggles[LanguageSetting.English].value);
+        LanguageSetUI dialog = GameObject.Find("LanguageSetUI").GetComponent<LanguageSetUI>();
+        Assert.Equal(Enum.GetValues<LanguageSetting>(), dialog.languages.Select(l => l.language));
+        Assert.Equal(new[] { LanguageSetting.English }, dialog.languages.Where(l => l.toggle.value).Select(l => l.language));
         Assert.True(dialog.tmpMask.activeSelf);
 
         Click("German", "OnClickSelectLanguage");
         EngineLoop.RunSeconds(0.5f);
         Assert.False(dialog.tmpMask.activeSelf);
         Assert.Equal(0f, dialog.twObj.GetComponent<UIWidget>().alpha);
-        Assert.True(toggles[LanguageSetting.German].value);
-        Assert.False(toggles[LanguageSetting.English].value);
+        Assert.Equal(new[] { LanguageSetting.German }, dialog.languages.Where(l => l.toggle.value).Select(l => l.language));
         Assert.Contains("\"languageSet\":7", File.ReadAllText(DataPath + "/setting.save"));
-        Singleton<LevelMgr>.Instance.EnterLevel(1);
+
+        Click("SettingFrame", "CloseFrame");
+        Click("UDPMain", "OnClickPlay");
         Run(() => LevelLoaded());
         Assert.Equal("Der Weg beginnt.", UPDLevel.instance.pnStart.lblStory.text);
 
+        OpenMainScene();
+        Click("UDPMain", "OnClickSetting");
         Singleton<RTDataManager>.Instance.ChangeLanguaSet(LanguageSetting.English);
-        Assert.True(toggles[LanguageSetting.English].value);
-        Assert.False(toggles[LanguageSetting.German].value);
+        Assert.Equal(new[] { LanguageSetting.English }, dialog.languages.Where(l => l.toggle.value).Select(l => l.language));
+        Click("LanguageSetUI", "OnOpen");
+        EngineLoop.RunSeconds(0.5f);
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.False(dialog.tmpMask.activeSelf);
+        Assert.Equal(0f, dialog.twObj.GetComponent<UIWidget>().alpha);
         Assert.Equal("Stage 1", Singleton<RTDataManager>.Instance.GetLanguageTxtById(2001001));
     }
 
@@ -205,29 +199,23 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void MailViewShowsOneRowPerMail()
+    public void MailButtonShowsOneRowPerMailAndClosesTheList()
     {
+        StartGame();
         Player.MailMgr.mailList.Add(new MailData { title = "Welcome", content = "Have fun" });
         Player.MailMgr.mailList.Add(new MailData { title = "Gift", content = "5 coins" });
-        GameObject view = new GameObject("MailView");
-        view.SetActive(false);
-        MailView mail = view.AddComponent<MailView>();
-        mail.itemParent = new GameObject("Grid").AddComponent<UIGrid>();
-        mail.itemParent.transform.SetParent(view.transform);
-        mail.item = new GameObject("Item").AddComponent<MailItem>();
-        mail.item.title = new GameObject("Title").AddComponent<UILabel>();
-        mail.item.content = new GameObject("Content").AddComponent<UILabel>();
-        mail.item.title.transform.SetParent(mail.item.transform);
-        mail.item.content.transform.SetParent(mail.item.transform);
-        view.SetActive(true);
-        EngineLoop.Frame();
+        OpenMainScene();
+        Click("UDPMain", "OnClickMail");
 
-        Transform grid = mail.itemParent.transform;
+        Transform grid = GameObject.Find("MailView").GetComponent<MailView>().itemParent.transform;
         Assert.Equal(2, grid.childCount);
         MailItem second = grid.GetChild(1).GetComponent<MailItem>();
+        Assert.True(second.gameObject.activeInHierarchy);
         Assert.Equal("Gift", second.title.text);
         Assert.Equal("5 coins", second.content.text);
         Assert.Equal("Have fun", grid.GetChild(0).GetComponent<MailItem>().content.text);
         Assert.NotEqual(grid.GetChild(0).localPosition, grid.GetChild(1).localPosition);
+        Click("UDPMain", "OnClickMail");
+        Assert.Null(GameObject.Find("MailView"));
     }
 }

@@ -121,6 +121,14 @@ public abstract class GameTest : IDisposable
             && GameObject.Find("PN_Loading_ToLevel") == null;
     }
 
+    // Leaves the level for the main scene, where the daily gift shows first.
+    protected static UDPMain OpenMainScene()
+    {
+        LevelLifeTime.Instance.levelCtrl.BackMainScene();
+        Run(() => LevelLifeTime.Instance == null && GameObject.Find("PN_Loading_ToMain") == null);
+        return UIManager.Instance.GetPanelDecorator<UDPMain>(false);
+    }
+
     /// <summary>
     /// Runs frames until the condition holds; fails the test when it never does.
     /// </summary>

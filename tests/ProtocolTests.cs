@@ -41,14 +41,6 @@ public class ProtocolTests : GameTest
         return reply.resultCode + "/" + reply.errorCode;
     }
 
-    // Leaves the level for the main scene, where the daily gift shows first.
-    static UDPMain OpenMainScene()
-    {
-        LevelLifeTime.Instance.levelCtrl.BackMainScene();
-        Run(() => LevelLifeTime.Instance == null && GameObject.Find("PN_Loading_ToMain") == null);
-        return UIManager.Instance.GetPanelDecorator<UDPMain>(false);
-    }
-
     [Fact]
     public void RequestsCarryTheLoginTokenAndASavedLevelComesBackUnzipped()
     {
@@ -180,7 +172,7 @@ public class ProtocolTests : GameTest
     }
 
     [Fact]
-    public void TheDailyGiftGivesGoldAndHints()
+    public void TheDailyGiftGivesGoldAndHintsAndOnceTakenIsNotShown()
     {
         StartGame();
         int gold = Player.GoldMgr.GetGoldCount();
@@ -193,34 +185,51 @@ public class ProtocolTests : GameTest
         Assert.Equal(hints + 5, GameSaveManager.Instance.gameData.hintCount);
         Click("Festival", "OnClickConfirm");
         Run(() => main.mainScene.activeSelf);
+
+        ClearGame();
+        ServersOnline(true);
+        StartGame();
+        main = OpenMainScene();
+        Assert.True(main.mainScene.activeSelf);
+        Assert.Null(GameObject.Find("Festival"));
     }
 
     [Fact]
-    public void TheFacebookDialogBindsTheAccountAndLoadsTheOldProgress()
+    public void TheFacebookButtonBindsOrOffersToBindAnewOrLoadTheOldProgress()
     {
         StartGame();
         string guid = GameSaveManager.Instance.localSettingData.playerGUID;
-        LogicServer.Player old = new LogicServer.Player { guid = "old-" + guid };
-        old.data.fbId = FB.UserId = "fb-old-" + guid;
-        old.data.coins = 777;
-        Logic.players[old.guid] = old;
+        foreach (string other in new[] { "old", "older" })
+        {
+            LogicServer.Player old = new LogicServer.Player { guid = other + guid };
+            old.data.fbId = "fb-" + other + guid;
+            old.data.coins = 777;
+            Logic.players[old.guid] = old;
+        }
         UDPMain main = OpenMainScene();
-        main.settingFrame.OpenFrame();
-        BindNewOrLoadOld dialog = main.settingFrame.GetComponentInChildren<BindNewOrLoadOld>(true);
-        dialog.OpenUI();
+        Click("UDPMain", "OnClickSetting");
+        FB.UserId = "fb-new" + guid;
+        Click("SettingFrame", "OnClickFacebook");
+        Run(() => Shown("BubblingHintPanel") == Lang(1007141));
+        Assert.Equal(FB.UserId, Logic.players[guid].data.fbId);
 
-        Player.fbUserId = "fb-new-" + guid;
+        FB.UserId = "fb-old" + guid;
+        Click("SettingFrame", "OnClickFacebook");
+        Run(() => GameObject.Find("BindNewOrLoadOld") != null);
         Click("BindNewOrLoadOld", "OnClickBindNew");
-        Run(() => Shown("BubblingHintPanel") == Lang(1007141) && !dialog.gameObject.activeSelf);
-        Assert.Equal(Player.fbUserId, Logic.players[guid].data.fbId);
+        Run(() => !main.settingFrame.bindNewOrLoadOld.gameObject.activeSelf);
+        Assert.Equal(FB.UserId, Logic.players[guid].data.fbId);
+        Assert.Null(Logic.players["old" + guid].data.fbId);
 
-        dialog.OpenUI();
+        FB.UserId = "fb-older" + guid;
+        Click("SettingFrame", "OnClickFacebook");
+        Run(() => GameObject.Find("BindNewOrLoadOld") != null);
         Click("BindNewOrLoadOld", "OnClickLoadOld");
-        Run(() => !main.settingFrame.gameObject.activeSelf);
-        Assert.Equal(old.guid, GameSaveManager.Instance.localSettingData.playerGUID);
+        Run(() => !main.settingFrame.gameObject.activeSelf && !main.settingFrame.bindNewOrLoadOld.gameObject.activeSelf);
+        Assert.False(UICamera.ignoreAllEvents);
+        Assert.Equal("older" + guid, GameSaveManager.Instance.localSettingData.playerGUID);
         Assert.Equal(777, Player.GoldMgr.GetGoldCount());
     }
-
     [Fact]
     public void RefusedGiftAndUnknownFacebookProgressCloseTheirDialogsWithHints()
     {
@@ -233,7 +242,7 @@ public class ProtocolTests : GameTest
 
         FB.UserId = "fb-none-" + System.Guid.NewGuid();
         main.settingFrame.OpenFrame();
-        BindNewOrLoadOld dialog = main.settingFrame.GetComponentInChildren<BindNewOrLoadOld>(true);
+        BindNewOrLoadOld dialog = main.settingFrame.bindNewOrLoadOld;
         dialog.OpenUI();
         Click("BindNewOrLoadOld", "OnClickLoadOld");
         Run(() => Shown("BubblingHintPanel") == Lang(3001030) && !dialog.gameObject.activeSelf);
