@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// A cube of the level (or a placed block): the platform that owns it, or the platform that holds
@@ -66,8 +65,6 @@ public class Coin : ConfigurableObject, ICubeBehaviour
         LevelLifeTime.Instance.levelCtrl.gridInfo.RemoveObj(this);
         // Parked far up (above 200, which the level treats as gone), out of reach.
         Trans.position += Vector3.up * 1000f;
-        Singleton<PlayerMgr>.Instance.GoldMgr.AddGold(1);
-        Singleton<EventManager>.Instance.DispatchEvent(EventID.SomethingChanged);
     }
 }
 

@@ -192,7 +192,7 @@ public class LevelTests : GameTest
         Run(() => UPDLevel.instance.pnComplete.gameObject.activeSelf);
 
         Assert.Equal(new Vector2(12, 1), Cc.PlayerPos);
-        Assert.Equal(gold + 1, Gold());
+        Assert.Equal(gold, Gold());
         Assert.False(Ctrl.gridInfo.IsCoinOccupy(2, 1));
         Assert.True(Ctrl.isPrefect);
         Assert.True(Ctrl.firstReward);
@@ -252,7 +252,7 @@ public class LevelTests : GameTest
         Walk(5, 2);
         Assert.Equal(new List<Vector2> { new Vector2(5, 2), new Vector2(5, 1) }, Cc.pathFinding.tmpAblePath);
         Assert.Equal(new Vector2(5, 1), Cc.PlayerPos);
-        Assert.Equal(gold + 1, Gold());
+        Assert.Equal(gold, Gold());
     }
 
     [Fact]
