@@ -190,8 +190,8 @@ public class LevelCtrl
     }
 
     /// <summary>
-    /// The character reached the gate: it fades out, the result is rated and reported, the record
-    /// and the save are updated and the completion panel follows the fade.
+    /// The character reached the gate: it fades out, the result is rated and reported, the record,
+    /// the first clear's coins and the save are updated and the completion panel follows the fade.
     /// </summary>
     public void LevelComplete()
     {
@@ -223,6 +223,10 @@ public class LevelCtrl
             mgr.curUlevel.curTrophy = trophy;
         }
         mgr.UnlockLevel(mgr.curLevel.nextLevel);
+        if (firstReward)
+        {
+            Singleton<PlayerMgr>.Instance.GoldMgr.AddGold(mgr.curLevel.normalRewardAmount[0] + mgr.curLevel.perfectRewardAmount[0]);
+        }
         GameSaveManager.Instance.SaveGameData();
         LevelLifeTime.Instance.StartCoroutine(ShowComplete());
     }

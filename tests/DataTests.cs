@@ -14,19 +14,6 @@ public class DataTests : GameTest
         get { return Singleton<PlayerMgr>.Instance; }
     }
 
-    // Quits and starts the game again on the files it saved.
-    static void Restart(bool online)
-    {
-        ClearGame();
-        if (online)
-        {
-            ServersOnline(true);
-            StartGame();
-            return;
-        }
-        StartOffline();
-    }
-
     static List<SyncBehaviorData> OfflineLog()
     {
         return Singleton<SyncDataManager>.Instance.LoadSyncData().syncBehavior;

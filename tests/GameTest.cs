@@ -110,6 +110,19 @@ public abstract class GameTest : IDisposable
         Run(() => LevelLoaded());
     }
 
+    // Quits and starts the game again on the files it saved.
+    protected static void Restart(bool online)
+    {
+        ClearGame();
+        if (online)
+        {
+            ServersOnline(true);
+            StartGame();
+            return;
+        }
+        StartOffline();
+    }
+
     protected static LevelCtrl Ctrl
     {
         get { return LevelLifeTime.Instance.levelCtrl; }

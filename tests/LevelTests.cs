@@ -192,7 +192,8 @@ public class LevelTests : GameTest
         Run(() => UPDLevel.instance.pnComplete.gameObject.activeSelf);
 
         Assert.Equal(new Vector2(12, 1), Cc.PlayerPos);
-        Assert.Equal(gold, Gold());
+        // The coin gives no gold; the first clear gives the panel's 30.
+        Assert.Equal(gold + 30, Gold());
         Assert.False(Ctrl.gridInfo.IsCoinOccupy(2, 1));
         Assert.True(Ctrl.isPrefect);
         Assert.True(Ctrl.firstReward);

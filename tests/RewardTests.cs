@@ -13,6 +13,11 @@ public class RewardTests : GameTest
         get { return UPDLevel.instance.pnComplete; }
     }
 
+    static int Gold
+    {
+        get { return Singleton<PlayerMgr>.Instance.GoldMgr.GetGoldCount(); }
+    }
+
     static LogicServer.Player ServerPlayer()
     {
         return Logic.players[GameSaveManager.Instance.localSettingData.playerGUID];
@@ -34,6 +39,7 @@ public class RewardTests : GameTest
         Singleton<LevelMgr>.Instance.EnterLevel(3);
         Run(() => LevelLoaded() && UPDLevel.instance.pnStart.gameObject.activeSelf);
         ScreenTests.BeginPlay();
+        int gold = Gold;
         CharacterControl character = LevelLifeTime.Instance.levelCtrl.characterControl;
         foreach (Vector3 cube in new[] { new Vector3(4, 0), new Vector3(8, 2), new Vector3(9, 2) })
         {
@@ -45,6 +51,12 @@ public class RewardTests : GameTest
         Assert.Equal("Icon_Star_G", Complete.star.spriteName);
         Assert.Equal("Icon_Stage_Money", Complete.coinIcon.spriteName);
         Assert.True(Singleton<LevelMgr>.Instance.curUlevel.isGetArrivedReward);
+        Assert.Equal(gold + 30, Gold);
+
+        // The server gives them too, so the next login keeps them.
+        Run(() => ServerPlayer().data.coins == gold + 30);
+        Restart(true);
+        Assert.Equal(gold + 30, Gold);
     }
 
     [Fact]
@@ -66,7 +78,7 @@ public class RewardTests : GameTest
         EngineLoop.RunFrames(30);
         Assert.Equal("40", Complete.rewardCoinNum.text);
         Assert.Equal(gold + 10, Singleton<PlayerMgr>.Instance.GoldMgr.GetGoldCount());
-        Assert.Equal(10, ServerPlayer().data.coins);
+        Assert.Equal(40, ServerPlayer().data.coins);
 
         // Replay: stamina spent, the level again, and its clear gives nothing.
         int vit = ServerPlayer().data.vit;

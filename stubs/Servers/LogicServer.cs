@@ -114,6 +114,12 @@ public class LogicServer : ProtoStandIn
                 {
                     var req = Req<StoryLevelClearingRequest>(json);
                     StoryLevelData level = StoryLevel(d, req.levelID, true);
+                    if (level.levelState == 0)
+                    {
+                        // The first clear gives the coins the complete panel shows.
+                        Excel2Json.LevelConfig row = Utility.Singleton<ConfigDataManager>.Instance.GetConfigData<Excel2Json.LevelConfig>(req.levelID);
+                        d.coins += row.normalRewardAmount[0] + row.perfectRewardAmount[0];
+                    }
                     level.levelState = Math.Max(level.levelState, req.isPerfect ? 2 : 1);
                     level.passGrade = level.passGrade == 0 ? req.useBlockCount : Math.Min(level.passGrade, req.useBlockCount);
                     return new StoryLevelClearingResponse { adsRewardType = 1 };
