@@ -145,7 +145,8 @@ public class LevelCtrl
 
     /// <summary>
     /// Puts the level back as it started (placed blocks gone, removed cubes and coins back, the
-    /// character at its start), shows its intro again, then calls back.
+    /// character at its start), saves the stamina its replay spent, shows its intro again, then
+    /// calls back.
     /// </summary>
     public virtual void ReplayCurLevel(System.Action<bool> callBack)
     {
@@ -181,6 +182,7 @@ public class LevelCtrl
         folCamera.isStart = false;
         LevelLifeTime.Instance.pauseGame = false;
         Singleton<LevelMgr>.Instance.isReplay = true;
+        GameSaveManager.Instance.SaveGameData();
         UPDLevel.instance.ResetInfo();
         UPDLevel.instance.StartDispalyLoadEnd();
         if (callBack != null)

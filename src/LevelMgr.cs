@@ -70,8 +70,8 @@ public class LevelMgr : Singleton<LevelMgr>
     }
 
     /// <summary>
-    /// Leaves the running level if any, makes the level current, opens the loading bar and the
-    /// level's screen, then builds the level.
+    /// Leaves the running level if any, makes the level current and saves, opens the loading bar
+    /// and the level's screen, then builds the level.
     /// </summary>
     public void EnterLevel(int id)
     {
@@ -80,6 +80,7 @@ public class LevelMgr : Singleton<LevelMgr>
             LevelLifeTime.Instance.levelCtrl.FromLevel();
         }
         SetCurLevel(id);
+        GameSaveManager.Instance.SaveGameData();
         UIManager.Instance.HidePanel("UDPMain", PanelHideType.Hide);
         UDPLoadingToLevel.PanelSwitch(true, (loading) =>
         {

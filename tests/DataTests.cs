@@ -14,6 +14,12 @@ public class DataTests : GameTest
         get { return Singleton<PlayerMgr>.Instance; }
     }
 
+    // The level, stamina, gold and hints a restart is to give back.
+    static int[] Progress()
+    {
+        return new[] { Singleton<LevelMgr>.Instance.curLevel.ID, Player.StaminaMgr.Stamina, Player.GoldMgr.GetGoldCount(), GameSaveManager.Instance.gameData.hintCount };
+    }
+
     static List<SyncBehaviorData> OfflineLog()
     {
         return Singleton<SyncDataManager>.Instance.LoadSyncData().syncBehavior;
@@ -36,7 +42,7 @@ public class DataTests : GameTest
         string guid = save.localSettingData.playerGUID;
         Assert.Equal(LanguageSetting.German, save.localSettingData.languageSet);
         Assert.StartsWith("None", guid);
-        Assert.False(save.IsSaveExist());
+        Assert.True(save.IsSaveExist());
 
         Player.GoldMgr.AddGold(7);
         save.gameData.hintCount = 2;
@@ -97,6 +103,27 @@ public class DataTests : GameTest
         EngineLoop.Frame();
         Assert.Equal(2, entered);
         Assert.NotNull(GameObject.Find("AdsRewardPanel"));
+    }
+
+    [Fact]
+    public void EnteringOrReplayingALevelSavesItAndTheStaminaSpent()
+    {
+        StartOffline();
+        ScreenTests.BeginPlay();
+        RewardTests.ClearAtGate();
+        Click("PNComplete", "NextLevel");
+        Run(() => LevelLoaded() && Singleton<LevelMgr>.Instance.curLevel.ID == 2);
+        int[] played = Progress();
+        Restart(false);
+        Assert.Equal(played, Progress());
+
+        Click("PN_Level", "DisplayPausePanel");
+        Click("PNPause", "OnClickReplay");
+        Run(() => LevelLoaded() && UPDLevel.instance.pnStart.gameObject.activeSelf);
+        played = Progress();
+        Assert.Equal(3, played[1]);
+        Restart(false);
+        Assert.Equal(played, Progress());
     }
 
     [Fact]

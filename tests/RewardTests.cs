@@ -26,7 +26,7 @@ public class RewardTests : GameTest
     /// <summary>
     /// The character reaches the gate (as the gate does) and the complete panel opens.
     /// </summary>
-    static void ClearAtGate()
+    internal static void ClearAtGate()
     {
         Object.FindObjectOfType<Gate>().OnPlayerEnter();
         Run(() => Complete.gameObject.activeSelf);
