@@ -173,7 +173,7 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void OfflineBehavioursAreSentWithTheNextLoginAndThenCleared()
+    public void OfflineBehavioursAreAppliedWithTheNextLoginAndThenCleared()
     {
         StartGame();
         string guid = Player.playerGUID;
@@ -183,9 +183,16 @@ public class DataTests : GameTest
         Click("PNPause", "OnClickReplay");
         Run(() => LevelLoaded());
         Assert.Equal(2, OfflineLog().Count);
+        // A hint and a first clear.
+        ScreenTests.BeginPlay();
+        UPDLevel.instance.leveltip.TipBtn();
+        Run(() => !LevelLifeTime.Instance.pauseGame);
+        RewardTests.ClearAtGate();
+        int[] played = Progress();
 
         Restart(true);
         Assert.Equal(guid, Player.playerGUID);
+        Assert.Equal(played, Progress());
         var sent = JsonUtility.FromJson<SyncGameData>(Logic.players[guid].syncGameData).syncBehavior;
         Assert.Equal((int)BehaviorType.EnterLevel, sent[0].behaviorType);
         Assert.Equal((int)BehaviorType.RePlayLevel, sent[1].behaviorType);

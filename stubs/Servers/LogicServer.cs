@@ -1,7 +1,8 @@
 // Stand-in for the game logic server (HttpManager / NetworkSendManager): keeps each player's state
 // in memory and answers every request with resultCode 1 and a new token, or resultCode 2 with an
 // ErrorCode. A request's player is found by its token (13 when unknown); Login finds the player by
-// playerGUID or makes a new one. Custom levels keep their JSON as the client sends it (gzip+base64).
+// playerGUID or makes a new one, and applies the offline log it carries. Custom levels keep their
+// JSON as the client sends it (gzip+base64).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,6 +76,7 @@ public class LogicServer : ProtoStandIn
         {
             case MsgCode.Login:
                 p.syncGameData = Req<LoginRequest>(json).syncGameData;
+                ApplyOfflineLog(ref p);
                 d.systemCurrTime = Now;
                 return new LoginResponse { playerData = d };
             case MsgCode.AlterPlayerName:
@@ -343,6 +345,29 @@ public class LogicServer : ProtoStandIn
                 return new SocksRewardResponse();
         }
         return Fail(new ProtoResponseBasic(), ErrorCode.Unknown);
+    }
+
+    /// <summary>
+    /// Applies the offline log the login carried, each behaviour as the message it stands for. A
+    /// replay logs EnterLevel (its stamina) and then RePlayLevel, so RePlayLevel spends nothing more.
+    /// </summary>
+    void ApplyOfflineLog(ref Player p)
+    {
+        foreach (SyncData.SyncBehaviorData b in JsonUtility.FromJson<SyncData.SyncGameData>(p.syncGameData).syncBehavior)
+        {
+            switch ((SyncData.BehaviorType)b.behaviorType)
+            {
+                case SyncData.BehaviorType.EnterLevel:
+                    Reply(MsgCode.StoryLevelEnter, JsonUtility.ToJson(new StoryLevelEnterRequest { levelId = int.Parse(b.param[0]) }), ref p);
+                    break;
+                case SyncData.BehaviorType.HintLevel:
+                    Reply(MsgCode.StoryLevelHint, JsonUtility.ToJson(new StoryLevelHintRequest()), ref p);
+                    break;
+                case SyncData.BehaviorType.StoryLevelClearing:
+                    Reply(MsgCode.StoryLevelClearing, JsonUtility.ToJson(new StoryLevelClearingRequest { levelID = int.Parse(b.param[0]), useBlockCount = int.Parse(b.param[1]), isPerfect = bool.Parse(b.param[2]) }), ref p);
+                    break;
+            }
+        }
     }
 
     static T Req<T>(string json)
