@@ -193,6 +193,13 @@ public class ProtocolTests : GameTest
         Assert.Equal(hints + 5, GameSaveManager.Instance.gameData.hintCount);
         Click("Festival", "OnClickConfirm");
         Run(() => main.mainScene.activeSelf);
+
+        // Taken, it is not offered at the next login; a day later it is.
+        Restart(true);
+        Assert.True(OpenMainScene().mainScene.activeSelf);
+        Logic.players[Player.playerGUID].data.nextRewardTime -= 24L * 3600 * 1000;
+        Restart(true);
+        Assert.False(OpenMainScene().mainScene.activeSelf);
     }
 
     [Fact]

@@ -77,6 +77,8 @@ public class LogicServer : ProtoStandIn
             case MsgCode.Login:
                 p.syncGameData = Req<LoginRequest>(json).syncGameData;
                 ApplyOfflineLog(ref p);
+                // The daily gift is offered again once its time has come.
+                d.isGetReward = Now < d.nextRewardTime;
                 d.systemCurrTime = Now;
                 return new LoginResponse { playerData = d };
             case MsgCode.AlterPlayerName:
