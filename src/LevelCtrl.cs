@@ -145,7 +145,8 @@ public class LevelCtrl
 
     /// <summary>
     /// Puts the level back as it started (placed blocks gone, removed cubes and coins back, the
-    /// character at its start), shows its intro again, then calls back.
+    /// character at its start), saves the stamina its replay spent, shows its intro again, then
+    /// calls back.
     /// </summary>
     public virtual void ReplayCurLevel(System.Action<bool> callBack)
     {
@@ -181,6 +182,7 @@ public class LevelCtrl
         folCamera.isStart = false;
         LevelLifeTime.Instance.pauseGame = false;
         Singleton<LevelMgr>.Instance.isReplay = true;
+        GameSaveManager.Instance.SaveGameData();
         UPDLevel.instance.ResetInfo();
         UPDLevel.instance.StartDispalyLoadEnd();
         if (callBack != null)
@@ -190,8 +192,8 @@ public class LevelCtrl
     }
 
     /// <summary>
-    /// The character reached the gate: it fades out, the result is rated and reported, the record
-    /// and the save are updated and the completion panel follows the fade.
+    /// The character reached the gate: it fades out, the result is rated and reported, the record,
+    /// the first clear's coins and the save are updated and the completion panel follows the fade.
     /// </summary>
     public void LevelComplete()
     {
@@ -223,6 +225,10 @@ public class LevelCtrl
             mgr.curUlevel.curTrophy = trophy;
         }
         mgr.UnlockLevel(mgr.curLevel.nextLevel);
+        if (firstReward)
+        {
+            Singleton<PlayerMgr>.Instance.GoldMgr.AddGold(mgr.curLevel.normalRewardAmount[0] + mgr.curLevel.perfectRewardAmount[0]);
+        }
         GameSaveManager.Instance.SaveGameData();
         LevelLifeTime.Instance.StartCoroutine(ShowComplete());
     }

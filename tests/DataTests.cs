@@ -15,17 +15,10 @@ public class DataTests : GameTest
         get { return Singleton<PlayerMgr>.Instance; }
     }
 
-    // Quits and starts the game again on the files it saved.
-    static void Restart(bool online)
+    // The level, stamina, gold and hints a restart is to give back.
+    static int[] Progress()
     {
-        ClearGame();
-        if (online)
-        {
-            ServersOnline(true);
-            StartGame();
-            return;
-        }
-        StartOffline();
+        return new[] { Singleton<LevelMgr>.Instance.curLevel.ID, Player.StaminaMgr.Stamina, Player.GoldMgr.GetGoldCount(), GameSaveManager.Instance.gameData.hintCount };
     }
 
     static List<SyncBehaviorData> OfflineLog()
@@ -50,7 +43,7 @@ public class DataTests : GameTest
         string guid = save.localSettingData.playerGUID;
         Assert.Equal(LanguageSetting.German, save.localSettingData.languageSet);
         Assert.StartsWith("None", guid);
-        Assert.False(save.IsSaveExist());
+        Assert.True(save.IsSaveExist());
 
         Player.GoldMgr.AddGold(7);
         save.gameData.hintCount = 2;
@@ -114,6 +107,27 @@ public class DataTests : GameTest
     }
 
     [Fact]
+    public void EnteringOrReplayingALevelSavesItAndTheStaminaSpent()
+    {
+        StartOffline();
+        ScreenTests.BeginPlay();
+        RewardTests.ClearAtGate();
+        Click("PNComplete", "NextLevel");
+        Run(() => LevelLoaded() && Singleton<LevelMgr>.Instance.curLevel.ID == 2);
+        int[] played = Progress();
+        Restart(false);
+        Assert.Equal(played, Progress());
+
+        Click("PN_Level", "DisplayPausePanel");
+        Click("PNPause", "OnClickReplay");
+        Run(() => LevelLoaded() && UPDLevel.instance.pnStart.gameObject.activeSelf);
+        played = Progress();
+        Assert.Equal(3, played[1]);
+        Restart(false);
+        Assert.Equal(played, Progress());
+    }
+
+    [Fact]
     public void LanguageDialogOfTheSettingsSwitchesTheTextsClosesOnTheBackKeyAndFollowsChangesMadeElsewhere()
     {
         StartGame();
@@ -153,7 +167,7 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void OfflineBehavioursAreSentWithTheNextLoginAndThenCleared()
+    public void OfflineBehavioursAreAppliedWithTheNextLoginAndThenCleared()
     {
         StartGame();
         string guid = Player.playerGUID;
@@ -163,9 +177,16 @@ public class DataTests : GameTest
         Click("PNPause", "OnClickReplay");
         Run(() => LevelLoaded());
         Assert.Equal(2, OfflineLog().Count);
+        // A hint and a first clear.
+        ScreenTests.BeginPlay();
+        UPDLevel.instance.leveltip.TipBtn();
+        Run(() => !LevelLifeTime.Instance.pauseGame);
+        RewardTests.ClearAtGate();
+        int[] played = Progress();
 
         Restart(true);
         Assert.Equal(guid, Player.playerGUID);
+        Assert.Equal(played, Progress());
         var sent = JsonUtility.FromJson<SyncGameData>(Logic.players[guid].syncGameData).syncBehavior;
         Assert.Equal((int)BehaviorType.EnterLevel, sent[0].behaviorType);
         Assert.Equal((int)BehaviorType.RePlayLevel, sent[1].behaviorType);

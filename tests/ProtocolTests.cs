@@ -172,7 +172,7 @@ public class ProtocolTests : GameTest
     }
 
     [Fact]
-    public void TheDailyGiftGivesGoldAndHintsAndOnceTakenIsNotShown()
+    public void TheDailyGiftGivesGoldAndHintsAndIsShownOnlyWhenItIsToBeTaken()
     {
         StartGame();
         int gold = Player.GoldMgr.GetGoldCount();
@@ -186,12 +186,13 @@ public class ProtocolTests : GameTest
         Click("Festival", "OnClickConfirm");
         Run(() => main.mainScene.activeSelf);
 
-        ClearGame();
-        ServersOnline(true);
-        StartGame();
-        main = OpenMainScene();
-        Assert.True(main.mainScene.activeSelf);
+        // Taken, it is not shown at the next login; a day later it is offered again.
+        Restart(true);
+        Assert.True(OpenMainScene().mainScene.activeSelf);
         Assert.Null(GameObject.Find("Festival"));
+        Logic.players[Player.playerGUID].data.nextRewardTime -= 24L * 3600 * 1000;
+        Restart(true);
+        Assert.False(OpenMainScene().mainScene.activeSelf);
     }
 
     [Fact]
