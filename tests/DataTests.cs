@@ -88,8 +88,8 @@ public class DataTests : GameTest
         int entered = 0;
         stamina.CheckStaminaEnterLevel(1, () => entered++);
         Run(() => entered == 1);
-        Assert.Equal(29, Logic.players[Player.playerGUID].data.vit);
-        Assert.Equal(29, stamina.Stamina);
+        Assert.Equal(4, Logic.players[Player.playerGUID].data.vit);
+        Assert.Equal(4, stamina.Stamina);
 
         Player.isInternet = false;
         stamina.SetStamina(1);

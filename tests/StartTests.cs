@@ -27,6 +27,14 @@ public class StartPathTests : GameTest
         StartOffline();
         Assert.False(Singleton<PlayerMgr>.Instance.isInternet);
         Assert.Equal(1, Singleton<LevelMgr>.Instance.curLevel.ID);
+        Click("PN_Level", "DisplayPausePanel");
+        Click("PNPause", "OnClickReplay");
+        Assert.Equal(4, Singleton<PlayerMgr>.Instance.StaminaMgr.Stamina);
+
+        // Online, the new account starts as the new game did and spends what was logged.
+        Restart(true);
+        Assert.True(Singleton<PlayerMgr>.Instance.isInternet);
+        Assert.Equal(4, Singleton<PlayerMgr>.Instance.StaminaMgr.Stamina);
     }
 
     [Fact]

@@ -14,7 +14,8 @@ public class LogicServer : ProtoStandIn
     public class Player
     {
         public string guid;
-        public PlayerData data = new PlayerData { vit = 30, hintCount = 5, isOpenActivity = true };
+        // A new player starts as a new game does: full stamina and 5 hints.
+        public PlayerData data = new PlayerData { vit = Utility.Singleton<ConfigDataManager>.Instance.GetConfigData<Excel2Json.ConstantConfig>(1).staminaMax, lastStaminaTime = Now, hintCount = 5, isOpenActivity = true };
         public HashSet<string> passed = new HashSet<string>();
         // The offline log the last login carried (JSON of SyncGameData).
         public string syncGameData;
@@ -94,6 +95,7 @@ public class LogicServer : ProtoStandIn
             case MsgCode.StoryLevelEnter:
                 {
                     var reply = new StoryLevelEnterResponse();
+                    RecoverStamina(d);
                     if (d.vit <= 0)
                     {
                         return Fail(reply, ErrorCode.NotEnough);
@@ -369,6 +371,22 @@ public class LogicServer : ProtoStandIn
                     Reply(MsgCode.StoryLevelClearing, JsonUtility.ToJson(new StoryLevelClearingRequest { levelID = int.Parse(b.param[0]), useBlockCount = int.Parse(b.param[1]), isPerfect = bool.Parse(b.param[2]) }), ref p);
                     break;
             }
+        }
+    }
+
+    /// <summary>
+    /// Adds the stamina recovered since lastStaminaTime, as the game counts it: one point per
+    /// staminaRecoverTime seconds, below the maximum only.
+    /// </summary>
+    static void RecoverStamina(PlayerData d)
+    {
+        Excel2Json.ConstantConfig constant = Utility.Singleton<ConfigDataManager>.Instance.GetConfigData<Excel2Json.ConstantConfig>(1);
+        long step = constant.staminaRecoverTime * 1000L;
+        long count = (Now - d.lastStaminaTime) / step;
+        if (d.vit < constant.staminaMax && count > 0)
+        {
+            d.vit = (int)Math.Min(constant.staminaMax, d.vit + count);
+            d.lastStaminaTime += count * step;
         }
     }
 
