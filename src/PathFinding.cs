@@ -8,12 +8,12 @@ using Utility;
 public class PathingAss : Singleton<PathingAss>
 {
     /// <summary>
-    /// The cube right under the character's feet under the current gravity, or null.
+    /// The cube right under the character's cell under the current gravity, or null.
     /// </summary>
     public Cube GetStandingCube()
     {
         LevelCtrl ctrl = LevelLifeTime.Instance.levelCtrl;
-        Vector2 pos = ctrl.Player.transform.position;
+        Vector2 pos = ctrl.Player.transform.position.IntV3To2();
         RaycastHit2D hit = Physics2D.Raycast(pos, ctrl.gravityConvter.CurGravityState.DownDir, 1f, GravityConverter.CubeMask);
         return hit.collider != null ? hit.collider.GetComponent<Cube>() : null;
     }

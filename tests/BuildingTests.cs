@@ -106,11 +106,15 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
-    public void DragsBackOntoTheButtonOrTooFarFromTheLimitAreRemoved()
+    public void DragsBackOntoTheButtonOntoATakenCellOrTooFarFromTheLimitAreRemoved()
     {
         Play(1);
         Platform platform = CubeAt(3, 0).onwerPlatform;
         Drag(Btn, Btn, new Vector2(4, 0));
+        // Dropped on a cube or on the character's cell, where it can't stand.
+        Drag(Btn, null, new Vector2(3, 0));
+        Drag(Btn, null, new Vector2(0, 1));
+        Assert.Empty(Ctrl.BlockList);
         Hud.blockLimitPos = new Vector3(8, 1, 0);
         Drag(Btn, null, new Vector2(4, 0));
         Assert.Equal(1, LooseBlocks());

@@ -224,11 +224,13 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector2(6, 3), Cc.PlayerPos);
         Assert.True(Cc.facingRight);
 
-        // Going back left the character turns round (AnimEvent) and jumps down.
-        Walk(1, 0);
-        Assert.Equal(new Vector2(1, 1), Cc.PlayerPos);
+        // Going back left the character turns round (AnimEvent), then jumps down.
+        Walk(5, 2);
+        Assert.Equal(new Vector2(5, 3), Cc.PlayerPos);
         Assert.False(Cc.facingRight);
         Assert.Equal(-1f, Cc.transform.localScale.x);
+        Walk(1, 0);
+        Assert.Equal(new Vector2(1, 1), Cc.PlayerPos);
 
         // A block put in the way is jumped onto and off, not walked through.
         PlaceBlock(2, 1);

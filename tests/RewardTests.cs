@@ -28,7 +28,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void FirstClearShowsCoinsGoldStarAndMarksArrivedReward()
+    public void FirstClearShowsCoinsGoldStarMarksArrivedRewardAndNextIsTheSleepLevel()
     {
         StartGame();
         Singleton<LevelMgr>.Instance.EnterLevel(3);
@@ -45,6 +45,10 @@ public class RewardTests : GameTest
         Assert.Equal("Icon_Star_G", Complete.star.spriteName);
         Assert.Equal("Icon_Stage_Money", Complete.coinIcon.spriteName);
         Assert.True(Singleton<LevelMgr>.Instance.curUlevel.isGetArrivedReward);
+
+        // Next: the stage's second level, the Sleep level.
+        Click("PNComplete", "NextLevel");
+        Run(() => LevelLoaded() && Ctrl.LevelData.name == "Level_4");
     }
 
     [Fact]
