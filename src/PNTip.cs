@@ -3,7 +3,8 @@ using Utility;
 
 /// <summary>
 /// Opens when the perfect count of blocks is used up: a watched video lets the level hand out
-/// more blocks (isAddCubes), at the cost of the perfect clear.
+/// more blocks (isAddCubes), at the cost of the perfect clear; a video not watched opens the ad
+/// fail panel.
 /// </summary>
 public class PNTip : MonoBehaviour, IUIState
 {
@@ -21,6 +22,10 @@ public class PNTip : MonoBehaviour, IUIState
             {
                 UPDLevel.instance.isAddCubes = true;
                 Close();
+            }
+            else
+            {
+                UPDLevel.instance.ShowADFail();
             }
         });
     }

@@ -40,6 +40,7 @@ public abstract class GameTest : IDisposable
         GlobalConfig.SystemTimeScale = 1;
         Logic.paid = false;
         Pay.paid = false;
+        RewardedVideoAd.available = true;
         ServersOnline(true);
     }
 

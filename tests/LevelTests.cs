@@ -43,7 +43,7 @@ public class LevelTests : GameTest
     /// <summary>
     /// Drags a block from the block button to a cell, as NGUI sends the drag.
     /// </summary>
-    static void PlaceBlock(float x, float y)
+    internal static void PlaceBlock(float x, float y)
     {
         GameObject button = GameObject.Find("BlockBtn");
         Input.SetMouse(CurrMainCamera.mainCamera.WorldToScreenPoint(new Vector3(x, y, 0)), false);

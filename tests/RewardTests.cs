@@ -155,11 +155,14 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void AdFailContinueGoesBackToMain()
+    public void AVideoForBlocksNotWatchedOpensAdFailWhichGoesBackToMain()
     {
         StartGame();
         ScreenTests.BeginPlay();
-        Click("PN_Level", "ShowADFail");
+        LevelTests.PlaceBlock(8, 1);
+        LevelTests.PlaceBlock(4, 0);
+        RewardedVideoAd.available = false;
+        Click("PNTip", "OnClickAdd");
         Click("PNAdFail", "OnClickContinue");
         Run(() => GameObject.Find("UDPMain") != null);
         Assert.Null(LevelLifeTime.Instance);

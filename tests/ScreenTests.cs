@@ -113,8 +113,8 @@ public class ScreenTests : GameTest
         StartGame();
         LogicServer.Player player = Logic.players[GameSaveManager.Instance.localSettingData.playerGUID];
         BeginPlay();
-        // The hint button's click (NGUI's button calls the tip on its hidden object).
-        UPDLevel.instance.leveltip.TipBtn();
+        // The HUD's hint button (its click calls the tip on its hidden object).
+        Click("BtnTip", "OnClick");
         Run(() => Save.hintCount == 4);
         Assert.Equal(4, player.data.hintCount);
         Run(() => !LevelLifeTime.Instance.pauseGame);
@@ -123,7 +123,7 @@ public class ScreenTests : GameTest
         Assert.Single(Object.FindObjectsOfType<GuideBasic>());
 
         // Once per level: another click spends nothing.
-        UPDLevel.instance.leveltip.TipBtn();
+        Click("BtnTip", "OnClick");
         EngineLoop.RunFrames(30);
         Assert.Equal(4, player.data.hintCount);
         Assert.Equal(4, Save.hintCount);

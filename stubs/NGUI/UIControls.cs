@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIToggle, UISlider and UIGrid.
+// Stand-in for NGUI's UIToggle, UISlider, UIGrid and UIButton.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -72,5 +72,18 @@ public class UIGrid : MonoBehaviour
                 ? new Vector3(cellWidth * i, 0, z)
                 : new Vector3(0, -cellHeight * i, z);
         }
+    }
+}
+
+// A click runs the button's one onClick entry: the method of the target component that the view
+// names, on a hidden object too, as NGUI's event delegate calls it.
+public class UIButton : MonoBehaviour
+{
+    public MonoBehaviour target;
+    public string methodName;
+
+    void OnClick()
+    {
+        target.GetType().GetMethod(methodName).Invoke(target, null);
     }
 }
