@@ -79,8 +79,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
         {
             LevelLifeTime.Instance.levelCtrl.FromLevel();
         }
-        UPDLevel.PanelSwitch(false, null);
-        UIManager.Instance.HidePanel("UDPMain", PanelHideType.Destroy);
+        UIManager.Instance.HideAllPanels();
         StartGame();
     }
 }

@@ -32,7 +32,8 @@ public class UDPMain : UIPanelDecorator
 
     public void OnClickPlay()
     {
-        Singleton<LevelMgr>.Instance.EnterLevel(Singleton<LevelMgr>.Instance.curLevel.ID);
+        int id = Singleton<LevelMgr>.Instance.curLevel.ID;
+        Singleton<PlayerMgr>.Instance.StaminaMgr.CheckStaminaEnterLevel(id, () => Singleton<LevelMgr>.Instance.EnterLevel(id));
     }
 }
 

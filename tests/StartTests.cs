@@ -30,20 +30,31 @@ public class StartPathTests : GameTest
     }
 
     [Fact]
-    public void ResetStartsAgainInTheSavedLevelAndLeavingReachesTheMainScene()
+    public void ResetClosesTheDialogsAndStartsAgainInTheSavedLevelAndPlayFromMainChecksStamina()
     {
         GameMgr game = StartGame();
         Singleton<LevelMgr>.Instance.SetCurLevel(3);
         GameSaveManager.Instance.SaveGameData();
+        Click("PN_Level", "GoldBtnClick");
         game.ResetGame();
         Run(() => LevelLoaded() && LevelLifeTime.Instance.levelCtrl.LevelData.name == "Level_3");
         Assert.Equal(3, Singleton<LevelMgr>.Instance.curLevel.ID);
+        Assert.Null(GameObject.Find("SimpleShopPanel"));
 
         LevelLifeTime.Instance.levelCtrl.BackMainScene();
         Run(() => LevelLifeTime.Instance == null && GameObject.Find("PN_Loading_ToMain") == null);
         UDPMain main = UIManager.Instance.GetPanelDecorator<UDPMain>(false);
         Assert.True(main != null);
         Assert.True(GameObject.Find("PN_Level") == null || !GameObject.Find("PN_Level").activeInHierarchy);
+        // No stamina: the stamina ads panel instead of the level.
+        StaminaMgr stamina = Singleton<PlayerMgr>.Instance.StaminaMgr;
+        int left = stamina.Stamina;
+        stamina.SetStamina(0);
+        Click("UDPMain", "OnClickPlay");
+        Assert.True(GameObject.Find("Tw/Vit") != null);
+        Assert.Null(LevelLifeTime.Instance);
+        Click("AdsRewardPanel", "CloseAds");
+        stamina.SetStamina(left);
         Click("UDPMain", "OnClickPlay");
         Run(() => LevelLoaded());
         Assert.Equal("Level_3", Ctrl.LevelData.name);

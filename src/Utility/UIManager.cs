@@ -184,6 +184,17 @@ namespace Utility
         }
 
         /// <summary>
+        /// Destroys every panel, open or hidden.
+        /// </summary>
+        public void HideAllPanels()
+        {
+            foreach (UIPanelDecorator panel in new List<UIPanelDecorator>(panels.Values))
+            {
+                HidePanel(panel, PanelHideType.Destroy);
+            }
+        }
+
+        /// <summary>
         /// The open panel of type T (includeHidden: hidden ones count too), or null.
         /// </summary>
         public T GetPanelDecorator<T>(bool includeHidden) where T : UIPanelDecorator
