@@ -4,7 +4,8 @@ using Utility;
 
 /// <summary>
 /// The main scene, reached when a level is left: the daily gift shows first while it is to be
-/// taken; the play button enters the current level; the settings and mail buttons open their views.
+/// taken; the play button enters the current level after the stamina check; the settings and mail
+/// buttons open their views.
 /// </summary>
 public class UDPMain : UIPanelDecorator
 {
@@ -48,7 +49,8 @@ public class UDPMain : UIPanelDecorator
 
     public void OnClickPlay()
     {
-        Singleton<LevelMgr>.Instance.EnterLevel(Singleton<LevelMgr>.Instance.curLevel.ID);
+        int id = Singleton<LevelMgr>.Instance.curLevel.ID;
+        Singleton<PlayerMgr>.Instance.StaminaMgr.CheckStaminaEnterLevel(id, () => Singleton<LevelMgr>.Instance.EnterLevel(id));
     }
 }
 

@@ -43,7 +43,7 @@ public class LevelTests : GameTest
     /// <summary>
     /// Drags a block from the block button to a cell, as NGUI sends the drag.
     /// </summary>
-    static void PlaceBlock(float x, float y)
+    internal static void PlaceBlock(float x, float y)
     {
         GameObject button = GameObject.Find("BlockBtn");
         Input.SetMouse(CurrMainCamera.mainCamera.WorldToScreenPoint(new Vector3(x, y, 0)), false);
@@ -225,11 +225,13 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector2(6, 3), Cc.PlayerPos);
         Assert.True(Cc.facingRight);
 
-        // Going back left the character turns round (AnimEvent) and jumps down.
-        Walk(1, 0);
-        Assert.Equal(new Vector2(1, 1), Cc.PlayerPos);
+        // Going back left the character turns round (AnimEvent), then jumps down.
+        Walk(5, 2);
+        Assert.Equal(new Vector2(5, 3), Cc.PlayerPos);
         Assert.False(Cc.facingRight);
         Assert.Equal(-1f, Cc.transform.localScale.x);
+        Walk(1, 0);
+        Assert.Equal(new Vector2(1, 1), Cc.PlayerPos);
 
         // A block put in the way is jumped onto and off, not walked through.
         PlaceBlock(2, 1);

@@ -33,7 +33,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void FirstClearShowsCoinsGoldStarAndMarksArrivedReward()
+    public void FirstClearShowsCoinsGoldStarMarksArrivedRewardAndNextIsTheSleepLevel()
     {
         StartGame();
         Singleton<LevelMgr>.Instance.EnterLevel(3);
@@ -53,7 +53,11 @@ public class RewardTests : GameTest
         Assert.True(Singleton<LevelMgr>.Instance.curUlevel.isGetArrivedReward);
         Assert.Equal(gold + 30, Gold);
 
-        // The server gives them too, so the next login keeps them.
+        // Next: the stage's second level, the Sleep level.
+        Click("PNComplete", "NextLevel");
+        Run(() => LevelLoaded() && Ctrl.LevelData.name == "Level_4");
+
+        // The server gives the coins too, so the next login keeps them.
         Run(() => ServerPlayer().data.coins == gold + 30);
         Restart(true);
         Assert.Equal(gold + 30, Gold);
@@ -163,11 +167,14 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void AdFailContinueGoesBackToMain()
+    public void AVideoForBlocksNotWatchedOpensAdFailWhichGoesBackToMain()
     {
         StartGame();
         ScreenTests.BeginPlay();
-        Click("PN_Level", "ShowADFail");
+        LevelTests.PlaceBlock(8, 1);
+        LevelTests.PlaceBlock(4, 0);
+        RewardedVideoAd.available = false;
+        Click("PNTip", "OnClickAdd");
         Click("PNAdFail", "OnClickContinue");
         Run(() => GameObject.Find("UDPMain") != null);
         Assert.Null(LevelLifeTime.Instance);
