@@ -129,17 +129,10 @@ public class BlockBtn : UIDragDropItem
         {
             return;
         }
-        // A drop where the block can't stand (it never left its spawn point) is a cancel.
-        if (!mBlockBase.startDrag)
-        {
-            UPDLevel.instance.canNotDragBlock = false;
-            DeleteBlock();
-            UPDLevel.instance.pnLevel.SetDragCubeIcon();
-            return;
-        }
         // A zero blockLimitPos means no limit; otherwise a drop more than 0.5 units away tweens
-        // back to the start point and is removed.
-        if (pnLevel.blockLimitPos != Vector3.zero && Vector2.Distance(mDragingCube.transform.position, pnLevel.blockLimitPos) > 0.5f)
+        // back to the start point and is removed, as is a drop where the block can't stand (it
+        // never left its spawn point).
+        if (!mBlockBase.startDrag || pnLevel.blockLimitPos != Vector3.zero && Vector2.Distance(mDragingCube.transform.position, pnLevel.blockLimitPos) > 0.5f)
         {
             TweenPosition.Begin(mBlockBase.gameObject, 0.3f, startPos, true).AddOnFinished(() =>
             {
