@@ -112,8 +112,12 @@ public class BuildingTests : GameTest
         Platform platform = CubeAt(3, 0).onwerPlatform;
         Drag(Btn, Btn, new Vector2(4, 0));
         // Dropped on a cube or on the character's cell, where it can't stand.
-        Drag(Btn, null, new Vector2(3, 0));
-        Drag(Btn, null, new Vector2(0, 1));
+        foreach (Vector2 taken in new[] { new Vector2(3, 0), new Vector2(0, 1) })
+        {
+            Drag(Btn, null, taken);
+            Assert.Equal(1, LooseBlocks());
+            Run(() => LooseBlocks() == 0);
+        }
         Assert.Empty(Ctrl.BlockList);
         Hud.blockLimitPos = new Vector3(8, 1, 0);
         Drag(Btn, null, new Vector2(4, 0));
