@@ -7,6 +7,7 @@ namespace Proto
     /// <summary>
     /// 请求基类
     /// </summary>
+    [System.Serializable]
     public class ProtoRequestBasic
     {
         /// <summary>
@@ -28,6 +29,7 @@ namespace Proto
     /// <summary>
     /// 返回基类
     /// </summary>
+    [System.Serializable]
     public class ProtoResponseBasic
     {
         /// <summary>

@@ -88,10 +88,15 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                // Base class fields first, as Unity writes them; engine classes contribute none.
+                // Base class fields first, as Unity writes them; engine classes contribute none, and
+                // neither does a plain base class without [Serializable].
                 List<MemberInfo> members = new List<MemberInfo>();
                 for (Type t = objectType; t != null && t != typeof(object) && !(t.Namespace == "UnityEngine" && typeof(Object).IsAssignableFrom(t)); t = t.BaseType)
                 {
+                    if (t != objectType && !typeof(Object).IsAssignableFrom(t) && !t.IsDefined(typeof(SerializableAttribute), false))
+                    {
+                        continue;
+                    }
                     List<MemberInfo> declared = new List<MemberInfo>();
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
