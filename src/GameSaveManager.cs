@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
+using System.Globalization;
 using Utility;
 
 /// <summary>
@@ -122,8 +123,9 @@ public class GameSaveManager
 
         result.noConfine = Singleton<PlayerMgr>.Instance.StaminaMgr.noConfine;
         result.lastStaminaChangeTime = Singleton<PlayerMgr>.Instance.StaminaMgr.lastChangeTime;
-        // Keeps the string copy in step, since only it survives the JSON round trip.
-        result.lastStaminaChangeTimeStr = result.lastStaminaChangeTime.ToString();
+        // Keeps the string copy in step, since only it survives the JSON round trip; the round-trip
+        // format reads back the same in any region.
+        result.lastStaminaChangeTimeStr = result.lastStaminaChangeTime.ToString("o", CultureInfo.InvariantCulture);
         return result;
     }
 

@@ -50,9 +50,20 @@ public class DataTests : GameTest
         Player.StaminaMgr.SetStamina(2);
         DateTime staminaTime = DateTime.Now.AddSeconds(-300);
         Player.StaminaMgr.lastChangeTime = staminaTime;
+        // Saved in one region's format and read in another's.
+        CultureInfo region = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Singleton<LevelMgr>.Instance.OpenNextStage();
 
-        Restart(false);
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        try
+        {
+            Restart(false);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = region;
+        }
         save = GameSaveManager.Instance;
         Assert.Equal(guid, save.localSettingData.playerGUID);
         Assert.Equal(LanguageSetting.German, save.localSettingData.languageSet);
