@@ -44,7 +44,15 @@ public class CubeControl : IController
 		Cube cube = obj.GetComponent<Cube>();
 		Platform platform = cube.onwerPlatform;
 		Platform monPla = cube.myMonther;
-		// Throws if the dragged cube has no owner platform.
+		// A covered cube is in its platform's reject list, and then may have no owner platform.
+		if (monPla)
+		{
+			monPla.myRejectCubes.Remove(cube);
+			if (!platform)
+			{
+				platform = monPla;
+			}
+		}
 		platform.CleanCube(cube);
 		//如果该块原平台空了,清除平台
 		if (platform.myCubes.Count == 0)

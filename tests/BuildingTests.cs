@@ -111,6 +111,9 @@ public class BuildingTests : GameTest
         Play(1);
         Platform platform = CubeAt(3, 0).onwerPlatform;
         Drag(Btn, Btn, new Vector2(4, 0));
+        EngineLoop.Frame();
+        // Back from under a cube, where its own platform rejects it.
+        Drag(Btn, Btn, new Vector2(4, 0), new Vector2(5, 1));
         // Dropped on a cube or on the character's cell, where it can't stand.
         foreach (Vector2 taken in new[] { new Vector2(3, 0), new Vector2(0, 1) })
         {
