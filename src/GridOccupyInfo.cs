@@ -53,7 +53,7 @@ public class GridOccupyInfo
             Debug.Log("重复使用格子: " + pos);
             gridDic.Remove(key);
         }
-        else if (gridDic.ContainsValue(obj)) //如果存在记录，移除
+        if (gridDic.ContainsValue(obj)) //如果存在记录，移除
         {
             // An object that moved drops its old key before being stored under the new one, so
             // each object keeps a single cell.
@@ -87,7 +87,8 @@ public class GridOccupyInfo
     /// <param name="value"></param>
     public void RemoveObj(ConfigurableObject value)
     {
-        var pos = value.Trans.position.IntV3To2();
+        // The cell it was added at, where its entry stands even if it moved since.
+        var pos = value.lstPos;
         RemoveObj(pos);
     }
 

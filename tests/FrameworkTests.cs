@@ -142,6 +142,11 @@ public class FrameworkTests : GameTest
         Assert.True(grid.IsCoinOccupy(2, 2));
         grid.RemoveObj(coin);
         Assert.Null(grid.GetGridInfo(new Vector2(2, 2)));
+        // A removal frees the cell it was added at, even after a move.
+        grid.AddObj(cube, GlobalConfig.ConfigurableObjType.Cube);
+        cube.transform.position = new Vector3(5, 5, 0);
+        grid.RemoveObj(cube);
+        Assert.Null(grid.GetGridInfo(new Vector2(2, 2)));
 
         grid.AddObj(cube, GlobalConfig.ConfigurableObjType.Cube);
         grid.RemoveAllGriad();
