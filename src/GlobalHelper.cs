@@ -558,8 +558,8 @@ public static class Helper
     {
         if (isIncludeChilren)
         {
-            // With children included, only the descendants are changed and tran's own layer is
-            // left as it was.
+            // With children included, tran and all its descendants are changed.
+            tran.gameObject.layer = layer;
             for (int i = 0; i < tran.childCount; i++)
             {
                 Transform child = tran.GetChild(i);

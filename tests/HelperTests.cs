@@ -25,7 +25,7 @@ public class HelperTests : GameTest
         Assert.Same(last, mid.transform.GetGameObjectByName("X"));
         Assert.Same(first, mid.transform.GetGameObjectByName("X", false));
         root.transform.SetLayer(9, true);
-        Assert.True(root.layer == 0 && mid.layer == 9 && last.layer == 9);
+        Assert.True(root.layer == 9 && mid.layer == 9 && last.layer == 9);
 
         // A fade out ends with the object inactive; a fade in afterwards keeps it shown.
         last.SetActive(true);
