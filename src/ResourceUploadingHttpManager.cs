@@ -47,9 +47,11 @@ public class ResourceUploadingHttpManager : Singleton<ResourceUploadingHttpManag
         yield return async;
 
 
-        if (uwr.isError)
+        // A failed upload is not reported as done.
+        if (uwr.isError || uwr.responseCode != 200)
         {
-            Debug.Log("亲求错误" + uwr.error);
+            Debug.Log("亲求错误" + uwr.error + "    " + uwr.responseCode);
+            yield break;
         }
         byte[] downData = uwr.downloadHandler.data;
         try

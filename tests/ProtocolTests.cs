@@ -169,6 +169,13 @@ public class ProtocolTests : GameTest
         ResourceDownloadHttpManager.Instance.DownloadData("levels/none.png", d => missing = d);
         Run(() => got != null && missing == null);
         Assert.Equal(bytes, got);
+
+        // An upload that reaches no server is not reported done.
+        ClearGame();
+        Singleton<GameConfigManager>.Instance.assetServer = "http://127.0.0.1:" + HttpStandIn.FreePort() + "/assets";
+        uploaded = false;
+        ResourceUploadingHttpManager.Instance.UploadingData(bytes, path, () => uploaded = true);
+        Assert.False(EngineLoop.RunUntil(() => uploaded, 300));
     }
 
     [Fact]
