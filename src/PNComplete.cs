@@ -86,6 +86,7 @@ public class PNComplete : MonoBehaviour, IUIState
                 // plus 10 perfect shows 30.
                 int addCoin = normalRewardNum[0] + perfectRewardNum[0];
                 var cfg = Singleton<LevelMgr>.Instance.curLevel;
+                coinIcon.spriteName = "Icon_Coin";
                 // The arrived reward is marked as taken once, and only when the level defines one
                 // and there are coins to give.
                 if (cfg.arrivedReward != -1 && addCoin != 0 && !Singleton<LevelMgr>.Instance.curUlevel.isGetArrivedReward)
