@@ -72,15 +72,15 @@ public class FrameworkTests : GameTest
     [Fact]
     public void TimersEventsMapAndCodecKeepTheirRules()
     {
-        int three = 0, moves = 0;
-        TimerManager.Instance.AddTimer(0.1f, () => three++, Timer.TimerType.Normal, 3);
-        TimerManager.Instance.AddTimer(new Timer(1, () => moves++, Timer.TimerType.Suspendable, 10));
+        int normalRuns = 0, suspendableRuns = 0;
+        TimerManager.Instance.AddTimer(0.1f, () => normalRuns++, Timer.TimerType.Normal, 3);
+        TimerManager.Instance.AddTimer(new Timer(1, () => suspendableRuns++, Timer.TimerType.Suspendable, 10));
         GlobalConfig.SystemTimeScale = 0;
         EngineLoop.RunSeconds(2);
-        Assert.True(three == 3 && moves == 0);
+        Assert.True(normalRuns == 3 && suspendableRuns == 0);
         GlobalConfig.SystemTimeScale = 1;
         EngineLoop.RunSeconds(15);
-        Assert.Equal(10, moves);
+        Assert.Equal(10, suspendableRuns);
 
         // A listener may remove itself or a later one during the dispatch; duplicates are one.
         List<string> calls = new List<string>();

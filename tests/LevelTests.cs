@@ -4,7 +4,7 @@ using UnityEngine;
 using Utility;
 using Xunit;
 
-// Jobs 13 (the level at run time) and 15 (walking), on the level files, from the game's own start.
+// The level at run time and walking, on the level files, from the game's own start.
 public class LevelTests : GameTest
 {
     static CharacterControl Cc

@@ -1,4 +1,4 @@
-// The server protocol and the outside services (jobs 8 to 12): requests through HttpManager and
+// The server protocol and the outside services: requests through HttpManager and
 // the server stand-ins, pay, analytics, assets, the daily gift and the Facebook dialog.
 using System.Collections.Generic;
 using Facebook.Unity;
@@ -84,7 +84,7 @@ public class ProtocolTests : GameTest
         Click("HintBigPanel", "OnClickCancel");
         Run(() => codes.Count == 2 && GameObject.Find("HintBigPanel") != null);
         Click("HintBigPanel", "OnClickOk");
-        Assert.Equal(new[] { "2/11", "2/11" }, codes);
+        Assert.Equal(new[] { "2/" + (int)ErrorCode.NetworkError, "2/" + (int)ErrorCode.NetworkError }, codes);
         Assert.Equal(1, offline.resultCode);
         Assert.False(Player.isInternet || Singleton<GameConfigManager>.Instance.isOnline);
 
@@ -98,7 +98,7 @@ public class ProtocolTests : GameTest
         Application.internetReachability = NetworkReachability.NotReachable;
         Net.SendStoryLevelHint(1, r => codes.Add(Code(r)));
         Assert.Null(GameObject.Find("HintBigPanel"));
-        Assert.Equal(new[] { "2/11", "2/11" }, codes);
+        Assert.Equal(new[] { "2/" + (int)ErrorCode.NetworkError, "2/" + (int)ErrorCode.NetworkError }, codes);
 
         // Reconnecting starts the game again, online.
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

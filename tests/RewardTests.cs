@@ -4,7 +4,7 @@ using Utility;
 using Xunit;
 
 /// <summary>
-/// Job 19: the complete panel, the ads reward panel and the shop buy, ad fail, the festival socks.
+/// The complete panel, the ads reward panel and the shop buy, ad fail, the festival socks.
 /// </summary>
 public class RewardTests : GameTest
 {

@@ -4,7 +4,7 @@ using Utility;
 using Xunit;
 
 /// <summary>
-/// Job 18: the level's screens (intro, pause, replay, back to main), the hint, the assist line and
+/// The level's screens (intro, pause, replay, back to main), the hint, the assist line and
 /// the perfect-pass text.
 /// </summary>
 public class ScreenTests : GameTest

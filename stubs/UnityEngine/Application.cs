@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath;
+        static string persistentPath;
 
         /// <summary>
         /// The save folder (no trailing slash), created on first use. Host/tests may set it; else the
@@ -33,15 +33,15 @@ namespace UnityEngine
         {
             get
             {
-                if (dataPath == null)
+                if (persistentPath == null)
                 {
                     string env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                    dataPath = string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "UnityPersistentData") : env;
+                    persistentPath = string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "UnityPersistentData") : env;
                 }
-                Directory.CreateDirectory(dataPath);
-                return dataPath;
+                Directory.CreateDirectory(persistentPath);
+                return persistentPath;
             }
-            set { dataPath = value; }
+            set { persistentPath = value; }
         }
 
         /// <summary>Settable by host/tests; NotReachable makes the game go offline.</summary>
