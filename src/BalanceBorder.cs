@@ -52,7 +52,7 @@ public class BalanceBorder : MonoBehaviour {
         tweenP.ResetToBeginning();
         tweenP.PlayForward();
         // Sets begin and lets the follow camera move.
-        Delay();
+        StartFollowing();
 
         
     }
@@ -62,7 +62,7 @@ public class BalanceBorder : MonoBehaviour {
         begin = false;
     }
 
-    void Delay()
+    void StartFollowing()
     {
         begin = true;
         // Outside a level there is no camera to free, yet begin is still set.

@@ -24,7 +24,7 @@ public class BalanceControl
 	public      Transform           rightSide;
 	private     EventDelegate       eventDele;
 	public      int                 offset;
-	public      int                 end;
+	public      int                 shift;
 
 	public BalanceControl(LevelData data)
 	{
@@ -66,10 +66,10 @@ public class BalanceControl
 			// moved.
 			objs = LevelLifeTime.Instance.levelCtrl.objList.ToArray();
 		}
-		end = GetOffset();
+		shift = GetOffset();
 		// Nothing to move: input is restored and no callback runs, so callers must handle the
 		// false return themselves.
-		if (end == 0)
+		if (shift == 0)
 		{
 			EnableInput();
 			return false;
@@ -84,30 +84,30 @@ public class BalanceControl
 			// are right.
 			if (blockItem.transform.position.x < _data.Line / 2 - 0.5f)
 			{
-				Vector3 vec = blockItem.transform.position + Vector3.down * end;
+				Vector3 shiftedPos = blockItem.transform.position + Vector3.down * shift;
 				// Only widens the camera bounds UpY and DownY; the actual move is done by the
 				// parent tween below.
-				IsOutCameraSize(vec);
+				IsOutCameraSize(shiftedPos);
 				blockItem.transform.parent = leftSide;
 			}
 			else
 			{
-				Vector3 vec = blockItem.transform.position + Vector3.up * end;
-				IsOutCameraSize(vec);
+				Vector3 shiftedPos = blockItem.transform.position + Vector3.up * shift;
+				IsOutCameraSize(shiftedPos);
 				blockItem.transform.parent = rightSide;
 			}
 		}
-		Vector3 vec2 = LevelLifeTime.Instance.levelCtrl.Player.transform.position;
-		if (vec2.x < _data.Line / 2 - 0.5f)
+		Vector3 playerPos = LevelLifeTime.Instance.levelCtrl.Player.transform.position;
+		if (playerPos.x < _data.Line / 2 - 0.5f)
 		{
-			Vector3 vec = vec2 + Vector3.down * end;
-			IsOutCameraSize(vec);
+			Vector3 shiftedPos = playerPos + Vector3.down * shift;
+			IsOutCameraSize(shiftedPos);
 			LevelLifeTime.Instance.levelCtrl.Player.transform.parent = leftSide;
 		}
 		else
 		{
-			Vector3 vec = vec2 + Vector3.up * end;
-			IsOutCameraSize(vec);
+			Vector3 shiftedPos = playerPos + Vector3.up * shift;
+			IsOutCameraSize(shiftedPos);
 			LevelLifeTime.Instance.levelCtrl.Player.transform.parent = rightSide;
 		}
 
@@ -121,24 +121,24 @@ public class BalanceControl
 			}
 			if (objs[i].transform.position.x < _data.Line / 2 - 0.5f)
 			{
-				Vector3 vec = objs[i].transform.position + Vector3.down * end;
-				IsOutCameraSize(vec);
+				Vector3 shiftedPos = objs[i].transform.position + Vector3.down * shift;
+				IsOutCameraSize(shiftedPos);
 				objs[i].transform.parent = leftSide;
 			}
 			else
 			{
-				Vector3 vec = objs[i].transform.position + Vector3.up * end;
-				IsOutCameraSize(vec);
+				Vector3 shiftedPos = objs[i].transform.position + Vector3.up * shift;
+				IsOutCameraSize(shiftedPos);
 				objs[i].transform.parent = rightSide;
 			}
 		}
 
 		DisableInput();
 
-		// Left goes down and right goes up by end units; a negative end reverses both directions.
-		TweenPosition leftTween = TweenPosition.Begin(leftSide.gameObject, 0.5f, leftSide.position + Vector3.down * end);
+		// Left goes down and right goes up by shift units; a negative shift reverses both directions.
+		TweenPosition leftTween = TweenPosition.Begin(leftSide.gameObject, 0.5f, leftSide.position + Vector3.down * shift);
 
-		TweenPosition rightTween = TweenPosition.Begin(rightSide.gameObject, 0.5f, rightSide.position + Vector3.up * end);
+		TweenPosition rightTween = TweenPosition.Begin(rightSide.gameObject, 0.5f, rightSide.position + Vector3.up * shift);
 
 		// Both tweens share these flags so TweenDone and the callback run once, after whichever
 		// tween finishes last.
@@ -216,33 +216,33 @@ public class BalanceControl
 		EnableInput();
 	}
 	/// <summary>
-	/// The shift by end is applied on top of a position already shifted by the caller, so the test
+	/// The shift is applied on top of a position already shifted by the caller, so the test
 	/// point is moved twice.
 	/// </summary>
-	private void IsOutCameraSize(Vector2 vec)
+	private void IsOutCameraSize(Vector2 pos)
 	{
-		if (vec.x < _data.Line / 2 - 0.5f)
+		if (pos.x < _data.Line / 2 - 0.5f)
 		{
-			Vector2 vec2 = vec + Vector2.down * end;
+			Vector2 testPos = pos + Vector2.down * shift;
 			// The bounds grow by only one unit per call however far the point lies outside, and
 			// are then clamped to 1 through Row.
-			if (vec2.y < DownY)
+			if (testPos.y < DownY)
 			{
 				DownY--;
 			}
-			if (vec2.y > UpY)
+			if (testPos.y > UpY)
 			{
 				UpY++;
 			}
 		}
 		else
 		{
-			Vector2 vec2 = vec + Vector2.up * end;
-			if (vec2.y < DownY)
+			Vector2 testPos = pos + Vector2.up * shift;
+			if (testPos.y < DownY)
 			{
 				DownY--;
 			}
-			if (vec2.y > UpY)
+			if (testPos.y > UpY)
 			{
 				UpY++;
 			}
@@ -292,9 +292,9 @@ public class BalanceControl
 		{
 			if (this.offset > offset)
 			{
-				var t = offset;
+				var imbalance = offset;
 				offset -= this.offset;
-				this.offset = t;
+				this.offset = imbalance;
 			}
 			else if (this.offset == offset)
 			{
@@ -302,9 +302,9 @@ public class BalanceControl
 			}
 			else
 			{
-				var t = offset;
+				var imbalance = offset;
 				offset -= this.offset;
-				this.offset = t;
+				this.offset = imbalance;
 			}
 		}
 		else
@@ -315,15 +315,15 @@ public class BalanceControl
 			}
 			else if (offset < this.offset)
 			{
-				var t = offset;
+				var imbalance = offset;
 				offset -= this.offset;
-				this.offset = t;
+				this.offset = imbalance;
 			}
 			else
 			{
-				var t = offset;
+				var imbalance = offset;
 				offset -= this.offset;
-				this.offset = t;
+				this.offset = imbalance;
 			}
 		}
 
@@ -389,7 +389,7 @@ public class BalanceControl
 	/// </summary>
 	public void ResetInfo()
 	{
-		end = 0;
+		shift = 0;
 		offset = 0;
 		Upborder.Stop();
 		Upborder.gameObject.SetActive(false);

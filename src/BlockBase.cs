@@ -89,8 +89,8 @@ public class BlockBase : MonoBehaviour, IColliderAble
         {
             return;
         }
-        Vector3 player = ctrl.Player.transform.position;
-        if (Mathf.Round(player.x) == cell.x && Mathf.Round(player.y) == cell.y)
+        Vector3 playerPos = ctrl.Player.transform.position;
+        if (Mathf.Round(playerPos.x) == cell.x && Mathf.Round(playerPos.y) == cell.y)
         {
             return;
         }

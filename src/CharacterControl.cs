@@ -144,10 +144,10 @@ public class CharacterControl : MonoBehaviour, IUpdater
         var dir = LevelLifeTime.Instance.levelCtrl.gravityConvter.CurGravityState.DownDir;
         // One unit along the current gravity direction, so the platform found is the one under the
         // character's feet under any gravity.
-        var hitRight = Physics2D.Raycast(PlayerPos, dir, 1, 12288);
-        if (hitRight.collider != null)
+        var cubeHit = Physics2D.Raycast(PlayerPos, dir, 1, GravityConverter.CubeMask);
+        if (cubeHit.collider != null)
         {
-            myPla = hitRight.transform.GetComponent<Cube>().onwerPlatform;
+            myPla = cubeHit.transform.GetComponent<Cube>().onwerPlatform;
         }
         return myPla;
     }
@@ -239,7 +239,6 @@ public class CharacterControl : MonoBehaviour, IUpdater
             {
                 return;
             }
-            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             downPos = Input.mousePosition;
 
         }
@@ -345,14 +344,14 @@ public class CharacterControl : MonoBehaviour, IUpdater
             // powerY of 3 it reaches 4 units instead of 2.
             length = powerY + 1;
         }
-        var hitRight = Physics2D.Raycast(hitPos.IntV2(), dir, length, 12288);
-        if (hitRight.collider == null)
+        var cubeHit = Physics2D.Raycast(hitPos.IntV2(), dir, length, GravityConverter.CubeMask);
+        if (cubeHit.collider == null)
         {
             PlayInvalidEft();
             return GlobalConfig.PrePathFinding.Stop;
         }
-        myHitCube = hitRight.transform.GetComponent<Cube>();
-        IBlock clickCube = hitRight.transform.GetComponent<IBlock>();
+        myHitCube = cubeHit.transform.GetComponent<Cube>();
+        IBlock clickCube = cubeHit.transform.GetComponent<IBlock>();
         // Tapping a coin does not count as a click on the cube beneath it.
         if (clickCube != null && !isCoin) {
             clickCube.OnClick();

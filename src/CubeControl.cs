@@ -335,9 +335,6 @@ public class CubeControl : IController
 		//方块属于被整合的平台
 		if (leftP.Equals(originPlatform) || rightP.Equals(originPlatform))
 		{
-			// The original platform is kept because IntegratePlatform may destroy it before the
-			// regroup.
-			var    t                         =   originPlatform;
 			// If both neighbours are the same platform the cube changes nothing and no merge is
 			// done.
 			if (leftP.Equals(rightP))
@@ -351,7 +348,7 @@ public class CubeControl : IController
 			else
 			{
 				IntegratePlatform(currCube, leftP.transform, rightP.transform);
-				LevelLifeTime.Instance.levelCtrl.plaControl.ReGroupAndCreatePla(t);
+				LevelLifeTime.Instance.levelCtrl.plaControl.ReGroupAndCreatePla(originPlatform);
 			}
 
 			//原平台仅剩方块，方块消失 整合

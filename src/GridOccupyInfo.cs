@@ -88,8 +88,7 @@ public class GridOccupyInfo
     public void RemoveObj(ConfigurableObject value)
     {
         // The cell it was added at, where its entry stands even if it moved since.
-        var pos = value.lstPos;
-        RemoveObj(pos);
+        RemoveObj(value.lstPos);
     }
 
     /// <summary>
