@@ -205,8 +205,8 @@ public class GameSaveManager
     public void InitGameData()
     {
         _gameData = new GameData();
-        _gameData.curLevelId = 1;
-        _gameData.curStageId = 1;
+        _gameData.curLevelId = GlobalConfig.startLevelId;
+        _gameData.curStageId = GlobalConfig.startStageId;
         _gameData.hintCount = 5;
         // A new game starts with full stamina.
         Singleton<PlayerMgr>.Instance.StaminaMgr.SetStamina(Singleton<RTDataManager>.Instance.constant.staminaMax);

@@ -156,19 +156,19 @@ public class GlobalHelper
         T[] result = new T[count];
 
         //随机index的取值源
-        List<int> index = new List<int>();
+        List<int> freeIndexes = new List<int>();
         // Draws indexes without replacement, so duplicate values in the list can still appear
         // twice, but no position is picked twice.
         for (int i = 0; i < list.Count; i++)
         {
-            index.Add(i);
+            freeIndexes.Add(i);
         }
 
         for (int x = 0; x < count; x++)
         {
-            int index2 = UnityEngine.Random.Range(0, index.Count);
-            result[x] = list[index[index2]];
-            index.RemoveAt(index2);
+            int pick = UnityEngine.Random.Range(0, freeIndexes.Count);
+            result[x] = list[freeIndexes[pick]];
+            freeIndexes.RemoveAt(pick);
         }
         return result;
     }
@@ -221,7 +221,7 @@ public class GlobalHelper
     }
 
 
-    public static void ConvertConfigDictionary<T>(Map<int, IConfigData> datadic, List<T> useDic)
+    public static void ConvertConfigDictionary<T>(Map<int, IConfigData> datadic, List<T> useList)
     {
         // Unlike the Map overload, this one neither clears the list nor accepts a null source, so
         // repeated calls append.
@@ -229,7 +229,7 @@ public class GlobalHelper
         {
             if (datadic[key] is T)
             {
-                useDic.Add((T)datadic[key]);
+                useList.Add((T)datadic[key]);
             }
         }
     }
@@ -278,14 +278,14 @@ public class GlobalHelper
 
     public static Vector3 StringToVector3(string s)
     {
-        string[] s2 = s.Split('_');
+        string[] parts = s.Split('_');
         Vector3 v3;
-        v3.x = float.Parse(s2[0]);
-        v3.y = float.Parse(s2[1]);
+        v3.x = float.Parse(parts[0]);
+        v3.y = float.Parse(parts[1]);
         // Two parts give z = 0; fewer than two parts throws IndexOutOfRangeException.
-        if (s2.Length > 2)
+        if (parts.Length > 2)
         {
-            v3.z = float.Parse(s2[2]);
+            v3.z = float.Parse(parts[2]);
         }
         else
         {
@@ -323,15 +323,15 @@ public class GlobalHelper
             return string.Empty;
         }
         FileStream fs = new FileStream(path, FileMode.Open);
-        StreamReader sw = new StreamReader(fs);
-        json = sw.ReadToEnd();
+        StreamReader reader = new StreamReader(fs);
+        json = reader.ReadToEnd();
         if (fs != null)
         {
             fs.Close();
         }
-        if (sw != null)
+        if (reader != null)
         {
-            sw.Close();
+            reader.Close();
         }
         return json;
     }
@@ -484,10 +484,10 @@ public static class Helper
     /// <summary>
     /// 获得对应名字的GO父对象 ,如果有相同名字的，获取最后一个
     /// </summary>
-    public static Transform GetGameObjectInParentByName(this GameObject tran, string name, bool isIncludeUnActive = true)
+    public static Transform GetGameObjectInParentByName(this GameObject go, string name, bool isIncludeUnActive = true)
     {
         Transform lst = null;
-        foreach (Transform t in tran.transform.GetComponentsInParent<Transform>(isIncludeUnActive))
+        foreach (Transform t in go.transform.GetComponentsInParent<Transform>(isIncludeUnActive))
         {
             if (t.name == name)
             {
@@ -495,7 +495,7 @@ public static class Helper
             }
         }
         if (lst == null)
-            Debug.Log("在" + tran.name + "的父级内找不到GameObject：" + name);
+            Debug.Log("在" + go.name + "的父级内找不到GameObject：" + name);
         return lst;
     }
 

@@ -54,14 +54,14 @@ public class InputChecker
         Ray rayUp = new Ray(transform.position, transform.up);
         Ray rayDown = new Ray(transform.position, -transform.up);
         Ray rayLeft = new Ray(transform.position, -transform.right);
-        Ray ray4 = new Ray(transform.position, transform.right);
+        Ray rayRight = new Ray(transform.position, transform.right);
 
 
-        RaycastHit2D hit1 = Physics2D.Raycast(rayUp.origin, rayUp.direction, 1f, 512);
-        RaycastHit2D hit2 = Physics2D.Raycast(rayUp.origin, rayDown.direction, 1f, 512);
-        RaycastHit2D hit3 = Physics2D.Raycast(rayUp.origin, rayLeft.direction, 1f, 512);
-        RaycastHit2D hit4 = Physics2D.Raycast(rayUp.origin, ray4.direction, 1f, 512);
-        if (hit1.collider != null || hit2.collider != null || hit4.collider != null || hit3.collider != null)
+        RaycastHit2D hitUp = Physics2D.Raycast(rayUp.origin, rayUp.direction, 1f, 512);
+        RaycastHit2D hitDown = Physics2D.Raycast(rayUp.origin, rayDown.direction, 1f, 512);
+        RaycastHit2D hitLeft = Physics2D.Raycast(rayUp.origin, rayLeft.direction, 1f, 512);
+        RaycastHit2D hitRight = Physics2D.Raycast(rayUp.origin, rayRight.direction, 1f, 512);
+        if (hitUp.collider != null || hitDown.collider != null || hitRight.collider != null || hitLeft.collider != null)
         {
             return true;
         }

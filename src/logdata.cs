@@ -9,11 +9,11 @@ public class logdata
     public string output = string.Empty;
     public string stack = string.Empty;
 
-    public static logdata Init(string o, string s)
+    public static logdata Init(string output, string stack)
     {
         logdata item = new logdata();
-        item.output = o;
-        item.stack = s;
+        item.output = output;
+        item.stack = stack;
         return item;
     }
 
