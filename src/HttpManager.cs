@@ -76,11 +76,11 @@ public class HttpManager{
 	    // if a body came back.
 	    if(uwr.isError || uwr.responseCode != 200) {
             Debug.Log("亲求错误" + uwr.error + "  " + uwr.responseCode);
-            // The caller first gets resultCode 2 with errorCode 11, before the player decides
+            // The caller first gets resultCode 2 with NetworkError, before the player decides
             // between offline play and retry, so a callback may run once per failed attempt.
             if (callBack != null)
             {
-                callBack(new Proto.ProtoResponseBasic() { resultCode = 2, errorCode = 11 });
+                callBack(new Proto.ProtoResponseBasic() { resultCode = 2, errorCode = (int)Proto.ErrorCode.NetworkError });
             }
             // isOk switches the game to offline mode; otherwise the same packed data is sent
             // again, with no retry limit.
@@ -95,7 +95,7 @@ public class HttpManager{
                     Utility.Singleton<CusLevelMgr>.Instance.LoadOffLineLevelInfo();
                     if (offLienCallBack != null)
                     {
-                        offLienCallBack(new Proto.ProtoResponseBasic() { resultCode = 1, errorCode = 11 });
+                        offLienCallBack(new Proto.ProtoResponseBasic() { resultCode = 1, errorCode = (int)Proto.ErrorCode.NetworkError });
                     }
                 }
                 else
@@ -117,8 +117,8 @@ public class HttpManager{
                 string json = System.Text.Encoding.UTF8.GetString(revice);
                 // JsonUtility cannot pick a subclass from JSON, so the concrete reply type comes
                 // from the message code and is filled in place.
-                Proto.ProtoResponseBasic type = GetResponseType(msgCode);
-                JsonUtility.FromJsonOverwrite(json, type);
+                Proto.ProtoResponseBasic response = GetResponseType(msgCode);
+                JsonUtility.FromJsonOverwrite(json, response);
                 // PayHttpManager replies do not replace the session token; every other reply does,
                 // even on failure. A missing token in the JSON leaves the field null and clears
                 // the session.
@@ -128,21 +128,21 @@ public class HttpManager{
                 }
                 else
                 {
-                    Utility.Singleton<PlayerMgr>.Instance.session = type.token;
+                    Utility.Singleton<PlayerMgr>.Instance.session = response.token;
                 }
-                // resultCode 2 is failure. Error codes 6, 12 and 13 show their own hint; 13 offers
+                // resultCode 2 is failure. NotEnough, NotFound and TokenInvalid show their own hint; TokenInvalid offers
                 // a full game reset. The caller's callback still runs after the hint.
-                if (type.resultCode == 2)
+                if (response.resultCode == 2)
                 {
-                    switch (type.errorCode)
+                    switch (response.errorCode)
                     {
-                        case 6:
+                        case (int)Proto.ErrorCode.NotEnough:
                             BubblingHintPanel.ShowBubbilingHint(1007093);
                             break;
-                        case 12:
+                        case (int)Proto.ErrorCode.NotFound:
                             BubblingHintPanel.ShowBubbilingHint(3001030);
                             break;
-                        case 13:
+                        case (int)Proto.ErrorCode.TokenInvalid:
                             HintPanel.OpenHintPanel(3001042, (isOk) =>
                             {
                                 if (isOk)
@@ -158,9 +158,9 @@ public class HttpManager{
                 // only logged. The wait overlay is still closed afterwards.
                 if (callBack != null)
                 {
-                    callBack(type);
+                    callBack(response);
                 }
-                Utility.Singleton<TalkingDtatTools>.Instance.CollectData4Complete(type);
+                Utility.Singleton<TalkingDtatTools>.Instance.CollectData4Complete(response);
 
             }
             catch (System.Exception e)
@@ -183,9 +183,8 @@ public class HttpManager{
     private byte[] PackageData(Proto.MsgCode msgCode, Proto.ProtoRequestBasic proto)
     {
         byte[] databody = System.Text.Encoding.UTF8.GetBytes(JsonUtility.ToJson(proto));
-        byte databaseID = (byte)msgCode;
         byte[] package = new byte[databody.Length + 1];
-        package[0] = databaseID;
+        package[0] = (byte)msgCode;
         System.Array.Copy(databody, 0, package, 1, databody.Length);
         return package;
     }

@@ -64,7 +64,7 @@ public class NetworkSendManager : Utility.Singleton<NetworkSendManager>
         {
             ProtoResponseBasic respn = new ProtoResponseBasic();
             respn.resultCode = 2;
-            respn.errorCode = 11;
+            respn.errorCode = (int)ErrorCode.NetworkError;
             callBack(respn);
         }
     }
@@ -144,10 +144,10 @@ public class NetworkSendManager : Utility.Singleton<NetworkSendManager>
     }
 
 
-    public void SendShopBuy(List<int> shopId, System.Action<ProtoResponseBasic> callBack)
+    public void SendShopBuy(List<int> shopIds, System.Action<ProtoResponseBasic> callBack)
     {
         ShopBuyRequest requset = new ShopBuyRequest();
-        requset.buyIDs = shopId;
+        requset.buyIDs = shopIds;
         SendMsg(MsgCode.ShopBuy, requset, callBack);
     }
 

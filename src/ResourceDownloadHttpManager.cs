@@ -30,7 +30,7 @@ public class ResourceDownloadHttpManager : Singleton<ResourceDownloadHttpManager
         AsyncOperation async = uwr.Send();
         while (!async.isDone)
         {
-            buffer.schedule = async.progress;
+            buffer.progress = async.progress;
             yield return 0;
         }
 
@@ -62,7 +62,7 @@ public class ResourceDownloadHttpManager : Singleton<ResourceDownloadHttpManager
     }
     public class DownloadDataBuffer
     {
-        public float schedule;
+        public float progress;
         public string url;
         public Action<byte[]> dowmCallBack;
     }

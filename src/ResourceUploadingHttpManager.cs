@@ -53,7 +53,6 @@ public class ResourceUploadingHttpManager : Singleton<ResourceUploadingHttpManag
             Debug.Log("亲求错误" + uwr.error + "    " + uwr.responseCode);
             yield break;
         }
-        byte[] downData = uwr.downloadHandler.data;
         try
         {
             if (buffer.callBack != null)

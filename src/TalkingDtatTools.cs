@@ -130,11 +130,9 @@ public class TalkingDtatTools : Utility.Singleton<TalkingDtatTools>
         {
             return;
         }
-        var eventData = new Dictionary<string, object>();
         Dictionary<string, object> myLastPlayedLevel = new Dictionary<string, object>();
         myLastPlayedLevel.Add("LevelID", levelID);
-        eventData = myLastPlayedLevel;
-        TalkingDataGA.OnEvent(CustomeEvent.LastPlayedLevel.ToString(), eventData);
+        TalkingDataGA.OnEvent(CustomeEvent.LastPlayedLevel.ToString(), myLastPlayedLevel);
     }
 
     public void WatchAds(string adPoint)

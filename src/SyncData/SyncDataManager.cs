@@ -31,7 +31,7 @@ namespace SyncData
 
 public class SyncDataManager : Singleton<SyncDataManager>
 {
-    private string SyncData { get { return Utility.Singleton<PlayerMgr>.Instance.GetFileName("SyncGameData.cl"); } }
+    private string SyncDataPath { get { return Utility.Singleton<PlayerMgr>.Instance.GetFileName("SyncGameData.cl"); } }
     private SyncData.SyncGameData syncGameData;
 
 
@@ -41,9 +41,9 @@ public class SyncDataManager : Singleton<SyncDataManager>
     /// <returns></returns>
     public SyncData.SyncGameData LoadSyncData()
     {
-        if (File.Exists(SyncData))
+        if (File.Exists(SyncDataPath))
         {
-            string str = File.ReadAllText(SyncData);
+            string str = File.ReadAllText(SyncDataPath);
             syncGameData = JsonUtility.FromJson<SyncData.SyncGameData>(str);
         }
         else
@@ -58,7 +58,7 @@ public class SyncDataManager : Singleton<SyncDataManager>
     public void SendBehavior(SyncData.BehaviorType behavior, List<object> data = null)
     {
         if (Utility.Singleton<PlayerMgr>.Instance.isInternet) { return; }
-        if (behavior == global::SyncData.BehaviorType.SaveLeve || behavior == global::SyncData.BehaviorType.AlaterLevelName)
+        if (behavior == SyncData.BehaviorType.SaveLeve || behavior == SyncData.BehaviorType.AlaterLevelName)
         {
             SyncData.SyncBehaviorData syncBehaviorData = GetSaveLevelData(data[0].ToString(), behavior);
             if (syncBehaviorData != null)
@@ -67,9 +67,9 @@ public class SyncDataManager : Singleton<SyncDataManager>
             }
         }
 
-        if (behavior == global::SyncData.BehaviorType.DeleteCusLevel)
+        if (behavior == SyncData.BehaviorType.DeleteCusLevel)
         {
-            SyncData.SyncBehaviorData syncBehaviorData = GetSaveLevelData(data[0].ToString(), global::SyncData.BehaviorType.SaveLeve);
+            SyncData.SyncBehaviorData syncBehaviorData = GetSaveLevelData(data[0].ToString(), SyncData.BehaviorType.SaveLeve);
             if (syncBehaviorData != null)
             {
                 syncGameData.syncBehavior.Remove(syncBehaviorData);
@@ -122,7 +122,7 @@ public class SyncDataManager : Singleton<SyncDataManager>
     {
         string str = JsonUtility.ToJson(syncGameData);
         Debug.Log(str);
-        File.WriteAllText(SyncData, str);
+        File.WriteAllText(SyncDataPath, str);
     }
 
     /// <summary>
