@@ -9,12 +9,12 @@ using Utility;
 public class SimpleShopPanel : UIPanelDecorator
 {
     /// <summary>
-    /// Values are the shop table's page numbers (GlobalConfig.ShopPageType).
+    /// Values are the shop table's page numbers.
     /// </summary>
     public enum Tab
     {
-        CoinTab = 1,
-        ItemTab = 2,
+        CoinTab = (int)GlobalConfig.ShopPageType.Coin,
+        ItemTab = (int)GlobalConfig.ShopPageType.Itme,
     }
 
     public UIGrid grid;

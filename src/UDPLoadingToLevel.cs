@@ -9,7 +9,7 @@ using Utility;
 public class UDPLoadingToLevel : UIPanelDecorator {
 
     public UISlider slider;
-    public float interval;
+    public float targetValue;
     public float speed;
     public bool isneedSlider;
 
@@ -57,7 +57,7 @@ public class UDPLoadingToLevel : UIPanelDecorator {
 
 
         // The target counts as reached within 0.05, because Lerp only approaches it.
-        if (slider.value+0.05f >= interval)
+        if (slider.value+0.05f >= targetValue)
         {
             isneedSlider = false;
             StartCoroutine(SliderValueControl());
@@ -65,7 +65,7 @@ public class UDPLoadingToLevel : UIPanelDecorator {
         else {
             // The step factor is speed * deltaTime. With speed 5 to 9 at 60 fps, that is about
             // 0.08 to 0.15 of the gap per frame.
-            slider.value = Mathf.Lerp(slider.value, interval, speed * Time.deltaTime);
+            slider.value = Mathf.Lerp(slider.value, targetValue, speed * Time.deltaTime);
         }
 
     }
@@ -79,7 +79,7 @@ public class UDPLoadingToLevel : UIPanelDecorator {
 
         // At target 1, the listener is removed, the panel is destroyed and the level UI stored in
         // curUIOpenObj is shown.
-        if (interval >= 1)
+        if (targetValue >= 1)
         {
             EventManager.Instance.RemoveEventListener(EventID.CurrentSceneComplete, ProcessComplete);
             PanelSwitch(false);
@@ -89,7 +89,7 @@ public class UDPLoadingToLevel : UIPanelDecorator {
 
         // The integer Range gives 10 to 29, so the pause lasts 0.10 to 0.29 s.
         yield return new WaitForSeconds(Random.Range(10, 30) / 100f);
-        if (interval >= stopMax)
+        if (targetValue >= stopMax)
         {
             isneedSlider = false;
            yield return null;
@@ -103,10 +103,10 @@ public class UDPLoadingToLevel : UIPanelDecorator {
     {
         // The int cast gives steps of 0.10 to 0.29. For example, 0.6 + 0.17 = 0.77, capped at
         // stopMax.
-        interval += ((int)Random.Range(10f, 30f) / 100f);
-        if (interval >= stopMax)
+        targetValue += ((int)Random.Range(10f, 30f) / 100f);
+        if (targetValue >= stopMax)
         {
-            interval = stopMax;
+            targetValue = stopMax;
         }
         speed = Random.Range(5, 10);
         isneedSlider = true;
@@ -117,7 +117,7 @@ public class UDPLoadingToLevel : UIPanelDecorator {
     {
         // Pending step coroutines are stopped, so none can pull the target back down to stopMax.
         StopAllCoroutines();
-        interval = 1;
+        targetValue = 1;
         speed = Random.Range(5, 10);
         isneedSlider = true;
     }

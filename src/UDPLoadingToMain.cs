@@ -9,7 +9,7 @@ using Utility;
 public class UDPLoadingToMain : UIPanelDecorator {
 
     public UISlider slider;
-    public float interval;
+    public float targetValue;
     public float speed;
     public bool isneedSlider;
     public float stopMax;
@@ -38,14 +38,14 @@ public class UDPLoadingToMain : UIPanelDecorator {
 
 
         // Lerp never lands exactly, so being within 0.05 of the target counts as arrived.
-        if (slider.value + 0.05f >= interval)
+        if (slider.value + 0.05f >= targetValue)
         {
             isneedSlider = false;
             StartCoroutine(SliderValueControl());
         }
         else
         {
-            slider.value = Mathf.Lerp(slider.value, interval, speed * Time.deltaTime);
+            slider.value = Mathf.Lerp(slider.value, targetValue, speed * Time.deltaTime);
         }
 
     }
@@ -54,7 +54,7 @@ public class UDPLoadingToMain : UIPanelDecorator {
     {
 
         // A full bar removes the listener, destroys this panel and reveals curUIOpenObj.
-        if (interval >= 1)
+        if (targetValue >= 1)
         {
             EventManager.Instance.RemoveEventListener(EventID.CurrentSceneComplete, ProcessComplete);
             PanelSwitch(false);
@@ -64,7 +64,7 @@ public class UDPLoadingToMain : UIPanelDecorator {
 
         // Waits 0.10 to 0.29 s between steps, because Range(10, 30) on ints excludes 30.
         yield return new WaitForSeconds(Random.Range(10, 30) / 100f);
-        if (interval >= stopMax)
+        if (targetValue >= stopMax)
         {
             isneedSlider = false;
             yield return null;
@@ -75,10 +75,10 @@ public class UDPLoadingToMain : UIPanelDecorator {
     void ResetSliderValue()
     {
         // Each step adds 0.10 to 0.29. For example, 0.8 + 0.2 exceeds a 0.9 cap and becomes 0.9.
-        interval += ((int)Random.Range(10f, 30f) / 100f);
-        if (interval >= stopMax)
+        targetValue += ((int)Random.Range(10f, 30f) / 100f);
+        if (targetValue >= stopMax)
         {
-            interval = stopMax;
+            targetValue = stopMax;
         }
         speed = Random.Range(5, 10);
         isneedSlider = true;
@@ -90,7 +90,7 @@ public class UDPLoadingToMain : UIPanelDecorator {
         // Forces the target to 1 so the next arrival check finishes the load; a pending step
         // coroutine is stopped, or it would pull the target back to stopMax.
         StopAllCoroutines();
-        interval = 1;
+        targetValue = 1;
         speed = Random.Range(5, 10);
         isneedSlider = true;
     }

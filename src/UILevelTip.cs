@@ -158,9 +158,9 @@ public class UILevelTip : MonoBehaviour
         // Gameplay stays paused until the fly animation's callback clears pauseGame.
         LevelLifeTime.Instance.pauseGame = true;
         ObjectPoolManager.Instance.Acquire("FX_tips01",
-            delegate (IPoolObject pool)
+            delegate (IPoolObject fx)
             {
-                pool.myTran.localScale = Vector3.one;
+                fx.myTran.localScale = Vector3.one;
                 // A Suspendable timer adds a 0.1 s delay, so the pooled effect is placed before
                 // the cue flies.
                 TimerManager.Instance.AddTimer(0.1f, () =>
@@ -203,12 +203,11 @@ public class UILevelTip : MonoBehaviour
     {
         // Loads the guide prefab asynchronously. The loaded object is placed at the world origin
         // and must carry a GuideBasic component.
-        AssetsManagerFor5.Instance.AddAssetTask(name + ".prefab", (o, userData) =>
+        AssetsManagerFor5.Instance.AddAssetTask(name + ".prefab", (asset, userData) =>
         {
-            GameObject level = o as GameObject;
-            level.transform.position = Vector3.zero;
-            GuideBasic logic = level.GetComponent<GuideBasic>();
-            logic.ShowHintGuide();
+            GameObject guide = asset as GameObject;
+            guide.transform.position = Vector3.zero;
+            guide.GetComponent<GuideBasic>().ShowHintGuide();
         });
     }
 

@@ -22,8 +22,8 @@ public class UITextLogic
     {
         // A GoldNum of exactly 1 selects the first pair of positions. Every other value uses the
         // second pair.
-        int onlyNum = LevelLifeTime.Instance.levelCtrl.LevelData.GoldNum;
-        if (onlyNum == 1)
+        int perfectBlockCount = LevelLifeTime.Instance.levelCtrl.LevelData.GoldNum;
+        if (perfectBlockCount == 1)
         {
             startCubePos = pos1;
             infoTrans.localPosition = initPos1;
@@ -49,9 +49,8 @@ public class UITextLogic
 
     public string GetPftPssDesc()
     {
-        string desc = string.Empty;
         string cubeDesc = string.Empty;
-        int levelStar = LevelLifeTime.Instance.levelCtrl.LevelData.GoldNum;
+        int perfectBlockCount = LevelLifeTime.Instance.levelCtrl.LevelData.GoldNum;
         // Five underscores form the placeholder between the second and third text parts.
         for (int i = 0; i < 5; i++)
         {
@@ -61,9 +60,7 @@ public class UITextLogic
         // example, parts "A", "B", "C" with GoldNum 3 give "A3B_____C".
         string[] texts = RTDataManager.Instance.GetLanguageTxtById(1005006).Split('_');
 
-        desc = texts[0] + levelStar + texts[1] + cubeDesc + texts[2];
-
-        return desc;
+        return texts[0] + perfectBlockCount + texts[1] + cubeDesc + texts[2];
 
     }
 
@@ -73,8 +70,6 @@ public class UITextLogic
     /// </summary>
     public IEnumerator ShoTxtWithAnim(OnComplete callback, char[] pftConArr, UILabel lab)
     {
-        int idx = 0;
-        int count = 0;
         float waitTime = 0.05f;
         for (int i = 0; i < pftConArr.Length; i++)
         {
