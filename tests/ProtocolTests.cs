@@ -72,7 +72,7 @@ public class ProtocolTests : GameTest
     }
 
     [Fact]
-    public void NoServerGivesErrorElevenWithRetryOrOfflineAndOfflineRequestsAskOrFail()
+    public void NoServerGivesNetworkErrorWithRetryOrOfflineAndOfflineRequestsAskOrFail()
     {
         StartGame();
         string live = HttpManager.Instance.serverUrl;
@@ -109,7 +109,7 @@ public class ProtocolTests : GameTest
     }
 
     [Fact]
-    public void ErrorCodesSixTwelveAndThirteenShowTheirHintsAndThirteenResets()
+    public void NotEnoughNotFoundAndTokenInvalidShowTheirHintsAndTokenInvalidResets()
     {
         StartGame();
         Logic.players[GameSaveManager.Instance.localSettingData.playerGUID].data.hintCount = 0;
